@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Notification;
+
+
+public class ItemInfo : MonoBehaviour {
+
+    public GameObject mainSprite;
+    public Image bg;
+    public GameObject itemImage;
+    public GameObject price;
+    public GameObject lockedItemImage;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ObsColorInfo : MonoBehaviour
+{
+    public Color[] obsColors;
+}
