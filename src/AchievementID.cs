@@ -1,4 +1,3 @@
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -24,10 +23,10 @@ public class AchievementID : MonoBehaviour {
 
         if(IStore.GetBalance(name)<=0)
         {
-                lockS.SetActive(false);
+                lockS.SetActive(true);
         }
         else{
-                lockS.SetActive(true);
+                lockS.SetActive(false);
         }
 
 

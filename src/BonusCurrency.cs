@@ -236,7 +236,7 @@ public class BonusCurrency : MonoBehaviour
 
         PlayerPrefs.SetInt("keyClockSelect", character.GetComponent<PlayerInfo>().index);
 
-        if(character.GetComponent<PlayerInfo>().myType == PlayerInfo.SKIN_TYPE.CHARACTER)
+        if(character.GetComponent<PlayerInfo>().myType == PlayerInfo.PType.CHARACTER)
         { 
             PlayerPrefs.SetInt("CURRENT_CHAR", character.GetComponent<PlayerInfo>().index);
             Player.instance.ChangeChar();

@@ -7,7 +7,7 @@
  * okay and PlayFromShop set it to 1. When PurchasePage.fromPurchase is set, Play runs
  * automatically one frame after Start.
  */
-using Notification;
+using static Notification;
 using System;
 using System.Collections;
 using UnityEngine;

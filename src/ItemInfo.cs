@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Notification;
+using static Notification;
 
 
 public class ItemInfo : MonoBehaviour {

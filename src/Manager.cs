@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Notification;
+using static Notification;
 using UnityEngine.SceneManagement;
 using Soomla.Store;
 
@@ -127,6 +127,7 @@ public class Manager : MonoBehaviour {
 		yield return new WaitForEndOfFrame ();
 		treeAnim.EnableTree ();
 		eventFilter.SetActive(false);
+		if (wasInGameplay && !gameStarted) RateApp.CheckForReviewApp (); // back home from a game over
 
 		if( ScoreManager.Instance.UIRubyScore != null)
 			ScoreManager.Instance.UIRubyScore.text = IStore.GetBalance ("vc").ToString ();

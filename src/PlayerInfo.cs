@@ -1,8 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Notification;
+using static Notification;
 using Soomla.Store;
 public class PlayerInfo : MonoBehaviour {
+    public enum PType { HAMMER, CHARACTER = HAMMER } // the game calls its one kind of item both names
 
     public delegate void OnNotEnoughMoney();
 

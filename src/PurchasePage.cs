@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using UI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -144,7 +143,7 @@ public class PurchasePage : MonoBehaviour
                     IStore.IsPurchased(itemClone.name) ? true : false, false);
             }
 
-            if (itemClone.GetComponent<PlayerInfo>().myType == PlayerInfo.PlayerType.HAMMER)
+            if (itemClone.GetComponent<PlayerInfo>().myType == PlayerInfo.PType.HAMMER)
             {
                 if (itemClone.GetComponent<PlayerInfo>().index == PlayerPrefs.GetInt(PlayerPurchaseManager.CURRENT_CHAR))
                 {

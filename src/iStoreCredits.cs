@@ -219,7 +219,7 @@ public class IStoreCredits : IStoreAssets
 
 	public VirtualGood[] GetGoods ()
 	{
-		return new VirtualGood[] { NO_ADS_LTVG,C_0,C_1,C_2,C_3,C_4,C_5,C_6,C_7,C_8,C_9,C_10,C_11,C_12,C_13,C_14};
+		return new VirtualGood[] { NO_ADS_LTVG,C_0,C_1,C_2,C_3,C_4,C_5,C_6,C_7,C_8,C_9,C_10,C_11,C_12,C_13,C_14,OCTAGON,RECTANGLE};
 	}
 
 	public VirtualCurrencyPack[] GetCurrencyPacks ()

@@ -1,0 +1,46 @@
+/*
+ * The start: the Level scene. The three levels (Circle, Octagon, Rectangle: their store ids) sit in
+ * a snapping scroll (ScrollRectSnap); each AchievementID shows or hides its lock from the store
+ * balance of its name (Circle, the first level, has none). Back returns home.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+using static SceneKit;
+
+public static class LevelScene
+{
+    public static void Build()
+    {
+        GameObject canvas = MenuKit.Common(out Buttons buttons);
+        Label("LevelTitle", canvas, "Levels");
+
+        GameObject holder = Ui("ItemHolder", canvas);
+        holder.AddComponent<ScrollRect>().vertical = false;
+        holder.AddComponent<Mask>().showMaskGraphic = false;
+        GameObject panel = Ui("ScrollPanel", holder);
+        holder.GetComponent<ScrollRect>().content = (RectTransform)panel.transform;
+        ScrollRectSnap snap = holder.AddComponent<ScrollRectSnap>();
+        snap.itemHolderRectTransform = (RectTransform)holder.transform;
+        snap.scrollPanel = (RectTransform)panel.transform;
+
+        string[] ids = { "Circle", IStoreIDS.OCTAGON, IStoreIDS.RECTANGLE };
+        int[] costs = { 0, 250, 250 };
+        snap.items = new GameObject[ids.Length];
+        for (int i = 0; i < ids.Length; i++)
+        {
+            GameObject item = Img(ids[i], panel).gameObject;
+            AchievementID a = item.AddComponent<AchievementID>();
+            a.id = ids[i];
+            a.levelKey = ids[i];
+            a.prevLevelName = i > 0 ? ids[i - 1] : string.Empty;
+            a.cost = costs[i];
+            a.costS = costs[i].ToString();
+            a.lockS = Img("Lock", item).gameObject;
+            a.lockS.SetActive(i > 0);
+            Label(ids[i] + "Name", item, "Level " + (i + 1));
+            if (i > 0) Label(ids[i] + "Cost", item, a.costS);
+            snap.items[i] = item;
+        }
+        MenuKit.Back(canvas, buttons);
+    }
+}
