@@ -9,30 +9,42 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        Scenes.Register();
-        Engine.LoadNow(args.Length > 0 ? args[0] : Scenes.First);
-        Engine.Run(2);
+        Host.Start(args.Length > 0 ? args[0] : null);
         string line;
-        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
-        {
-            string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (w.Length == 0 || w[0].StartsWith("#")) continue;
-            Console.WriteLine("> " + line.Trim());
-            switch (w[0])
-            {
-                case "click": if (!Engine.Click(w[1])) Console.WriteLine("no active button " + w[1]); Engine.Step(); break;
-                case "tap": Input.Tap(); Engine.Run(2 * Engine.FrameTime); break;
-                case "key": Input.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); Engine.Run(2 * Engine.FrameTime); break;
-                case "pause": PauseApp(); Engine.Step(); break;
-                case "wait": Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
-                case "touch":
-                case "untouch": Touch(w[1], w[2], w[0] == "touch"); Engine.Step(); break;
-                case "show": Console.Write(Show()); break;
-                case "quit": return 0;
-                default: Console.WriteLine("unknown command " + w[0]); break;
-            }
-        }
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && Host.Command(line)) { }
         return 0;
+    }
+}
+
+public static class Host
+{
+    public static void Start(string scene)
+    {
+        Scenes.Register();
+        Engine.LoadNow(scene ?? Scenes.First);
+        Engine.Run(2);
+    }
+
+    /// <summary>Carries out one command; false on quit.</summary>
+    public static bool Command(string line)
+    {
+        string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0 || w[0].StartsWith("#")) return true;
+        Console.WriteLine("> " + line.Trim());
+        switch (w[0])
+        {
+            case "click": if (!Engine.Click(w[1])) Console.WriteLine("no active button " + w[1]); Engine.Step(); break;
+            case "tap": Input.Tap(); Engine.Run(2 * Engine.FrameTime); break;
+            case "key": Input.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); Engine.Run(2 * Engine.FrameTime); break;
+            case "pause": PauseApp(); Engine.Step(); break;
+            case "wait": Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
+            case "touch":
+            case "untouch": Touch(w[1], w[2], w[0] == "touch"); Engine.Step(); break;
+            case "show": Console.Write(Show()); break;
+            case "quit": return false;
+            default: Console.WriteLine("unknown command " + w[0]); break;
+        }
+        return !Engine.QuitRequested;
     }
 
     // the app goes to the background and comes back: OnApplicationPause(true), then (false)
@@ -51,8 +63,9 @@ public static class Program
         if (x == null || y == null || !Engine.Touch(x, y, begin)) Console.WriteLine("no colliders " + a + " and " + b);
     }
 
+    // a name that several objects share means the newest of them
     static GameObject Find(string name) =>
-        UnityEngine.Object.FindObjectsOfType<GameObject>().FirstOrDefault(g => g.name == name);
+        UnityEngine.Object.FindObjectsOfType<GameObject>().LastOrDefault(g => g.name == name);
 
     static string Show()
     {

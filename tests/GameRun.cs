@@ -1,70 +1,110 @@
-// Runs the example (the game's start and host) in its own process with a data folder of its own,
-// feeds it commands on standard input and keeps what it printed and what it saved.
+// Runs the game through the example's host in this process, as a fresh program each time: the
+// static state of the game and of the stand-ins goes back to how the program starts, the data
+// folder is new, and what the game prints is kept.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Text.Json;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
 using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public sealed class GameRun
 {
     public string DataPath { get; }
-    public string Output { get; private set; } = "";
+    readonly StringWriter output = new StringWriter();
+    public string Output => output.ToString();
 
-    public GameRun(string dataPath = null)
+    GameRun(string dataPath)
     {
         DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataPath);
     }
 
-    /// <summary>Starts the game (from the first scene, or the one named), sends the commands, waits for it to end.</summary>
-    public GameRun Play(string commands, string scene = null, string version = null)
+    /// <summary>Starts the game (from the first scene, or the one named) on a data folder, new or kept from an earlier run.</summary>
+    public static GameRun Start(string scene = null, string dataPath = null, string version = null)
     {
-        var psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll") + (scene == null ? "" : " " + scene))
-        {
-            RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
-        };
-        psi.Environment["GAME_DATA_PATH"] = DataPath;
-        psi.Environment["GAME_HOST_MAP"] = PromoServer.HostMap;
-        if (version != null) psi.Environment["GAME_VERSION"] = version;
-        using var p = Process.Start(psi);
-        var err = p.StandardError.ReadToEndAsync();
-        var outp = p.StandardOutput.ReadToEndAsync();
-        p.StandardInput.Write(commands.Replace(";", "\n") + "\nquit\n");
-        p.StandardInput.Close();
-        Assert.True(p.WaitForExit(240_000), "the game did not end");
-        Output = outp.Result + err.Result;
-        return this;
+        Statics.Restore();
+        var run = new GameRun(dataPath);
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", run.DataPath);
+        Environment.SetEnvironmentVariable("GAME_HOST_MAP", PromoServer.HostMap);
+        Environment.SetEnvironmentVariable("GAME_VERSION", version);
+        Console.SetOut(run.output);
+        Host.Start(scene);
+        return run;
     }
 
-    public Dictionary<string, JsonElement> Prefs
+    /// <summary>Carries out the commands (separated by ';') and returns what they printed.</summary>
+    public string Do(string commands)
     {
-        get
+        Console.SetOut(output);
+        int from = output.GetStringBuilder().Length;
+        foreach (string c in commands.Split(';'))
+            if (!Host.Command(c)) break;
+        return Output.Substring(from);
+    }
+
+    public void NoErrors() => Assert.Empty(Engine.Errors);
+
+    public static GameObject Find(string name) => UnityEngine.Object.FindObjectsOfType<GameObject>().LastOrDefault(g => g.name == name);
+}
+
+/// <summary>Puts every static field of the game and of the stand-ins back to its value at program start.</summary>
+static class Statics
+{
+    static List<(FieldInfo field, object value)> saved;
+
+    static IEnumerable<Type> Types() => new[] { typeof(Engine).Assembly, typeof(Manager).Assembly }
+        .SelectMany(a => a.GetTypes())
+        .SelectMany(t => { var all = new List<Type> { t }; for (Type b = t.BaseType; b != null; b = b.BaseType) if (b.IsConstructedGenericType) all.Add(b); return all; })
+        .Where(t => !t.ContainsGenericParameters).Distinct();
+
+    public static void Restore()
+    {
+        if (saved == null)
         {
-            string f = Path.Combine(DataPath, "playerprefs.json");
-            return File.Exists(f) ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(f)) : new Dictionary<string, JsonElement>();
+            saved = new List<(FieldInfo, object)>();
+            foreach (Type t in Types())
+            {
+                RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral) saved.Add((f, Copy(f.GetValue(null))));
+            }
+            return;
+        }
+        foreach (var (f, v) in saved)
+        {
+            if (!f.IsInitOnly) { f.SetValue(null, Copy(v)); continue; }
+            object cur = f.GetValue(null);
+            if (cur is IDictionary d) { d.Clear(); foreach (DictionaryEntry e in (IDictionary)v) d.Add(e.Key, e.Value); }
+            else if (cur is IList l && !(cur is Array)) { l.Clear(); foreach (object e in (IList)v) l.Add(e); }
+            else if (cur is IEnumerable && cur.GetType().GetMethod("Clear") is MethodInfo clear && !((IEnumerable)v).Cast<object>().Any()) clear.Invoke(cur, null);
         }
     }
 
-    public int Pref(string key) => Prefs.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number ? e.GetInt32() : 0;
-
-    /// <summary>The printed screens, in order (each `show`).</summary>
-    public string[] Screens => Output.Split("> show").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-
-    public void NoErrors() => Assert.DoesNotContain("[error]", Output);
+    // collections are kept by their contents, so a change to them is undone too
+    static object Copy(object v) => v switch
+    {
+        IDictionary d when v.GetType().IsGenericType => Activator.CreateInstance(v.GetType(), d),
+        IList l when v.GetType().IsGenericType => Activator.CreateInstance(v.GetType(), l),
+        _ => v,
+    };
 }
 
 /// <summary>The promotion server's stand-in (stubs/PromoServer), started once on a free port of this machine.</summary>
 public static class PromoServer
 {
-    static readonly Lazy<string> map = new Lazy<string>(Start);
+    static readonly Lazy<string> map = new Lazy<string>(Begin);
     public static string HostMap => map.Value;
 
-    static string Start()
+    static string Begin()
     {
         var l = new TcpListener(IPAddress.Loopback, 0);
         l.Start();

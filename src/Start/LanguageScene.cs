@@ -11,7 +11,7 @@ public static class LanguageScene
     {
         GameObject canvas = MenuKit.Common(out Buttons buttons);
         GameObject page = Ui("LanguagePage", canvas);
-        page.AddComponent<ScrollingBG>();
+        Img("LanguageBG", page).gameObject.AddComponent<ScrollingBG>();
         Label("LanguageTitle", page, "Language");
         Label("English", page, "English");
         MenuKit.Back(canvas, buttons);

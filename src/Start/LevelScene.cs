@@ -35,8 +35,9 @@ public static class LevelScene
             a.prevLevelName = i > 0 ? ids[i - 1] : string.Empty;
             a.cost = costs[i];
             a.costS = costs[i].ToString();
-            a.lockS = Img("Lock", item).gameObject;
+            a.lockS = Img(ids[i] + "Lock", item).gameObject;
             a.lockS.SetActive(i > 0);
+            Label(ids[i] + "Locked", a.lockS, "Locked");
             Label(ids[i] + "Name", item, "Level " + (i + 1));
             if (i > 0) Label(ids[i] + "Cost", item, a.costS);
             snap.items[i] = item;

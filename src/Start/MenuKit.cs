@@ -1,9 +1,9 @@
 /*
  * The start: the pieces every menu scene (Purchase, IncentiveWheel, Stat, Level, Language) holds
- * as its own, because the code keeps none of them across scenes (each sets its Instance in Awake
- * or Start with no DontDestroyOnLoad): the camera, the main canvas, Navigation with its fade
- * panel, the Notification popup, the background canvas (CanvasBG, with BGScroll on its
- * background), SoundManager and a Buttons object for the Back button.
+ * as its own: the camera, the main canvas, the Notification popup, the background canvas
+ * (CanvasBG, with BGScroll on its background) and a Buttons object for the Back button.
+ * Navigation, SoundManager, PurchaseAnim, the store events and the ad service are what the first
+ * scene keeps (SplashScene.Keep); a menu scene started on its own makes them first.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,8 +14,11 @@ public static class MenuKit
     /// <summary>Builds the common objects and returns the main canvas; buttons is the Buttons component the menu's buttons call.</summary>
     public static GameObject Common(out Buttons buttons)
     {
+        if (StoreSprites.Instance == null) SplashScene.Keep();
+
         GameObject cam = Go("Main Camera", null, "MainCamera");
         Camera camera = cam.AddComponent<Camera>();
+        cam.transform.position = new Vector3(0, 0, -10);
 
         BackgroundCanvas(camera);
 
@@ -25,10 +28,7 @@ public static class MenuKit
         c.worldCamera = camera;
 
         buttons = Go("Buttons").AddComponent<Buttons>();
-
-        Go("Navigation").AddComponent<Navigation>().loadingPanel = Img("LoadingPanel", canvas);
         Popup();
-        Sounds();
         return canvas;
     }
 
@@ -106,16 +106,5 @@ public static class MenuKit
         n.UIProgressBarPanel = Img("ProgressPanel", bar);
         n.UIProgressBarLoading = Img("ProgressLoading", bar).gameObject;
         n.UIProgressBarLoadingText = Label("ProgressText", bar, "...");
-    }
-
-    static void Sounds()
-    {
-        GameObject go = Go("SoundManager");
-        SoundManager s = go.AddComponent<SoundManager>();
-        foreach (var f in typeof(SoundManager).GetFields())
-            if (f.FieldType == typeof(AudioSource)) f.SetValue(s, Audio(f.Name, go, f.Name == "bgSound1"));
-        s.jumpSounds = new[] { Audio("jump0", go), Audio("jump1", go), Audio("jump2", go) };
-        s.soundOnSprite = Blank("soundOn");
-        s.soundOffSprite = Blank("soundOff");
     }
 }

@@ -37,7 +37,6 @@ public static class PlatformScene
 
         GameObject player = Go("Player");
         player.transform.position = new Vector3(0, 0.5f, 0);
-        player.AddComponent<SpriteRenderer>().sprite = Blank("Player");
         player.AddComponent<SphereCollider>();
         player.AddComponent<Rigidbody>().isKinematic = true;
         PlayerController controller = manager.AddComponent<PlayerController>();

@@ -16,7 +16,6 @@ public static class PurchaseScene
     public static void Build()
     {
         GameObject canvas = MenuKit.Common(out Buttons buttons);
-        Go("PurchaseAnim").AddComponent<PurchaseAnim>();
 
         GameObject pageGo = Ui("PurchasePage", canvas);
         PurchasePage page = pageGo.AddComponent<PurchasePage>();
@@ -92,8 +91,8 @@ public static class PurchaseScene
 
         p.bg = Img("Bg", go);
         p.itemImage = Img("Item", go).gameObject;
-        p.price = Label("Price", go).gameObject;
-        p.lockedItemImage = Img("Lock", go).gameObject;
+        p.price = Label("char" + i + "Price", go).gameObject;
+        p.lockedItemImage = Img("char" + i + "Lock", go).gameObject;
         p.playerMainSprite = SceneKit.Sprite("MainSprite", go);
         p.playerParticle = Go("Particle", go);
         p.playerParticle.AddComponent<ParticleSystem>();

@@ -17,7 +17,6 @@ public static class WheelScene
     public static void Build()
     {
         GameObject canvas = MenuKit.Common(out Buttons buttons);
-        Go("PurchaseAnim").AddComponent<PurchaseAnim>();
 
         // the wheel, in the world in front of the camera
         GameObject holder = Go("WheelHolder");

@@ -205,10 +205,8 @@ namespace UnityEngine
             {
                 case null: return !endOfFrame;
                 case WaitForEndOfFrame _: return endOfFrame;
-                case WaitForSeconds w: return !endOfFrame && Time.time >= w.until;
-                case WaitForSecondsRealtime w: return !endOfFrame && Time.unscaledTime >= w.until;
+                case WaitForSeconds _: return !endOfFrame && Time.time >= co.until;
                 case Coroutine other: return !endOfFrame && other.done;
-                case CustomYieldInstruction cy: return !endOfFrame && !cy.keepWaiting;
                 case AsyncOperation op: return !endOfFrame && op.isDone;
                 default: return !endOfFrame;
             }
@@ -223,8 +221,7 @@ namespace UnityEngine
                     if (!top.MoveNext()) { co.stack.Pop(); continue; }
                     object y = top.Current;
                     if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                    if (y is WaitForSeconds w) w.until = Time.time + w.seconds;
-                    if (y is WaitForSecondsRealtime wr) wr.until = Time.unscaledTime + wr.seconds;
+                    if (y is WaitForSeconds w) co.until = Time.time + w.seconds;
                     co.waitFor = y;
                     return;
                 }
@@ -437,26 +434,11 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
     {
-        internal float seconds, until;
+        internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        internal float seconds, until;
-        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
-        public override bool keepWaiting => Time.unscaledTime < until;
-    }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-
     public static class Time
     {
         public static float timeScale { get; set; } = 1;

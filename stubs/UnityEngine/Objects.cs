@@ -256,6 +256,7 @@ namespace UnityEngine
         internal bool done;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitFor;
+        internal float until;
     }
 
     public class MonoBehaviour : Behaviour

@@ -275,6 +275,9 @@ namespace UnityEngine
             Button b = AllObjects().Where(g => g.name == name && g.activeInHierarchy)
                 .Select(g => g.GetComponent<Button>()).FirstOrDefault(x => x != null && x.enabled && x.interactable);
             if (b == null) return false;
+            // a press arrives within a frame, after the Start of everything shown since the last one
+            foreach (MonoBehaviour m in Running())
+                if (!m.started && m.gameObject.activeInHierarchy && m.enabled) { m.started = true; Call(m, "Start"); }
             EventSystem.pointerOverUI = true;
             EventSystem.pressed = b.gameObject;
             try
