@@ -322,7 +322,7 @@ public class CrossPromotion : MonoBehaviour
 					if (savedJson != string.Empty && savedJson != null && string.Compare(jsonString, savedJson) != 0)
 					{
 						SetCurrentOrder("IntOrder", 0);
-						Save("games.json", jsonString);
+						Save("promotion.json", jsonString);
 					}
 				}
 				catch
@@ -490,7 +490,7 @@ public class CrossPromotion : MonoBehaviour
 
 	public static string GetJSONStringFromResources()
 	{
-		return File.ReadAllText(GetPath() + "_MoreGames/games.json");
+		return File.ReadAllText(GetPath() + "_MoreGames/promotion.json");
 	}
 
 	private static string GetPath()

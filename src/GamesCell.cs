@@ -1,6 +1,5 @@
 /*
- * One game in the More Games list: MoreGames fills in its store link and its picture; pressing the
- * cell opens the link.
+ * One game in the More Games list: MoreGames fills in its store link and its picture.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,9 +8,4 @@ public class GamesCell : MonoBehaviour
 {
 	public string url;
 	public RawImage image;
-
-	public void Open()
-	{
-		Application.OpenURL(url);
-	}
 }

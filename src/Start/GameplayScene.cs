@@ -6,7 +6,8 @@
  * character holder, the Scorebox, the Trigger, "tuto", Ground, SensorGround and the dead sprite;
  * the UI: the home (HomeItems: title, Play, character and incentive panels, the two lists, the
  * settings bar; BonusCurrency, ContextMenu, ListButton, the scores of ScoreHandler, Revive), the
- * play score with Pause, the ruby balance and the tutorial. There is no collision geometry: the
+ * play score with Pause, the ruby balance and the tutorial; SocialService, whose score handler runs
+ * after ScoreManager's. There is no collision geometry: the
  * host declares contacts, and the ground holds the player up.
  */
 using System.Collections.Generic;
@@ -45,6 +46,8 @@ public static class GameplayScene
         scores = Go("ScoreManager").AddComponent<ScoreManager>();
         homeScores = Go("ScoreHandler").AddComponent<ScoreHandler>();
         manager = Go("Manager").AddComponent<Manager>();
+        // after ScoreManager: its score event handler reads the score ScoreManager has just counted
+        Go("SocialService").AddComponent<SocialService>();
 
         Player player = World();
         ppm.playerCharacterHolder = player.transform.GetChild(0).gameObject;
@@ -185,7 +188,7 @@ public static class GameplayScene
         body.angularVelocity = 120;
         co.circleBody = body;
         co.line = SceneKit.Sprite("Line", arm).gameObject;
-        co.line.AddComponent<SpriteRendererQueue>().renderQueue = 3000;
+        co.line.AddComponent<SpriteRendererQueue>().renderQueue = 3100;   // over the other sprites (3000)
 
         GameObject saw = SceneKit.Sprite("Saw", arm, "Circle").gameObject;
         saw.transform.localPosition = new Vector3(0, -3, 0);
@@ -286,9 +289,9 @@ public static class GameplayScene
 
         items.title = Img("Title", home).gameObject;
         SpriteResolver res = items.title.AddComponent<SpriteResolver>();
-        res.spriteName = "title";
-        res.assetPath = "UI/Title";
-        res.resolutions = new List<SpriteResolution>();
+        res.spriteName = "Title";
+        res.assetPath = "UI/Title";       // Resources/UI/Title@2x holds the placeholder Title@2x
+        res.resolutions = new List<SpriteResolution> { new SpriteResolution { suffix = "@2x", scale = 2 } };
         items.goalBar = Img("GoalBar", home).gameObject;
         items.play = Press("Play", home, buttons, "Play").gameObject;
         items.play.AddComponent<ZoomAnim>();
@@ -362,7 +365,12 @@ public static class GameplayScene
     static GameObject Incentives(GameObject home)
     {
         GameObject panel = Ui("IncentivePanel", home);
-        Press("Wheel", panel, buttons, "GoFortuneWheel");
+        // the Wheel button's icon is a small wheel given a random spin now and then (RotateFortuneWheel)
+        Rigidbody2D icon = Img("WheelIcon", Press("Wheel", panel, buttons, "GoFortuneWheel").gameObject).gameObject.AddComponent<Rigidbody2D>();
+        icon.gravityScale = 0;
+        icon.angularDrag = 1;
+        icon.constraints = RigidbodyConstraints2D.FreezePosition;
+        icon.gameObject.AddComponent<RotateFortuneWheel>();
         Press("Offers", panel, context, "ShowReviveOption");
         bonus.freeButton = Press("Free", panel, buttons, "FreeOffer").gameObject;
         bonus.watchAdButton = Press("WatchAd", panel, buttons, "WatchAd").gameObject;
@@ -408,9 +416,6 @@ public static class GameplayScene
         GamesCell cell = mg.cell.AddComponent<GamesCell>();
         cell.url = "";
         cell.image = mg.cell.AddComponent<RawImage>();
-        Button open = mg.cell.AddComponent<Button>();
-        open.targetGraphic = cell.image;
-        open.onClick.AddPersistentListener(cell, "Open");
         return left;
     }
 

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static class Scenes
 {
-    public const string First = "Splash";
+    public const string First = "Loading";
 
     public static void Register()
     {
@@ -16,7 +16,8 @@ public static class Scenes
         Engine.RegisterScene("Language", LanguageScene.Build);
         Engine.RegisterScene("Level", LevelScene.Build);
         Engine.RegisterScene("IncentiveWheel", WheelScene.Build);
-        Engine.RegisterScene(First, SplashScene.Build);
+        Engine.RegisterScene(First, LoadingScene.Build);
+        Engine.RegisterScene("Splash", SplashScene.Build);
         Engine.RegisterScene("Platforms", PlatformScene.Build);
     }
 }

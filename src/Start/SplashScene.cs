@@ -1,8 +1,9 @@
 /*
- * The start: the first scene. Keep() makes what the game keeps across scenes, under one object
- * kept on scene loads: Stat and StoreSprites (with the 15 character prefabs; both keep themselves)
+ * The start: the splash, which the first scene (Loading) loads. Keep() makes what the game keeps
+ * across scenes, under one object kept on scene loads: Stat and StoreSprites (with the 15
+ * character prefabs; both keep themselves)
  * and the services whose code keeps one static Instance for the whole run: SoundManager,
- * SocialService, AdService, IStoreEvents, CrossPromotion (with the "InterstitialCanvas" and
+ * AdService, IStoreEvents, CrossPromotion (with the "InterstitialCanvas" and
  * "MoreGamesCanvas" it finds), NewUpdate with its gift popup, MoreGamesService, Navigation with
  * its fade panel, PurchaseAnim, Permission, AndroidNativeActivity and NativeActivity. The splash
  * itself: camera, logo, FPSHandler and SwitchScene, which goes on to Gameplay through Navigation.
@@ -42,7 +43,6 @@ public static class SplashScene
         Go("Stat", kept).AddComponent<Stat>();
         Sprites(kept);
         Sounds(kept);
-        Go("SocialService", kept).AddComponent<SocialService>();
         Go("AdService", kept).AddComponent<AdService>();
         Go("IStoreEvents", kept).AddComponent<IStoreEvents>();
         Promotion(kept);

@@ -327,6 +327,7 @@ namespace UnityEngine
             Collider2D a = x.GetComponent<Collider2D>(), b = y.GetComponent<Collider2D>();
             if (a && b)
             {
+                if (begin && (!a.isActiveAndEnabled || !b.isActiveAndEnabled)) return true; // a disabled collider touches nothing
                 if (begin && !touching2D.Contains((a, b))) { touching2D.Add((a, b)); Contact2D(a, b, "OnTriggerEnter2D", "OnCollisionEnter2D"); }
                 if (!begin && touching2D.Remove((a, b))) Contact2D(a, b, "OnTriggerExit2D", "OnCollisionExit2D");
                 return true;

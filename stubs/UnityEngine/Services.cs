@@ -128,7 +128,7 @@ namespace UnityEngine
         public static bool isPlaying => true;
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static int targetFrameRate { get; set; } = 60;
+        public static int targetFrameRate { get; set; } = -1;   // the platform default
         public static readonly List<string> OpenedURLs = new List<string>();
         public static void OpenURL(string url) { OpenedURLs.Add(url); Console.WriteLine("[open url] " + url); }
         public static void Quit() { Engine.QuitRequested = true; Console.WriteLine("[quit]"); }
