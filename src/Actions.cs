@@ -170,7 +170,7 @@ public static class Actions
 	public static IEnumerator RotateBy(GameObject obj, Vector3 target, float duration)
 	{
 		Quaternion startRotation = obj.transform.rotation;
-		Quaternion targetRotation = Quaternion.Euler (new Vector3 (startRotation.x + target.x, startRotation.y + target.y, startRotation.z + target.z));
+		Quaternion targetRotation = Quaternion.Euler (startRotation.eulerAngles + target);
 		float t = 0f;
 		while(t < 1f) { 
 			t += Time.deltaTime / duration;

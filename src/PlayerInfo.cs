@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using static Notification;
 using Soomla.Store;
 public class PlayerInfo : MonoBehaviour {
-    public enum PType { HAMMER, CHARACTER = HAMMER } // the game calls its one kind of item both names
+    public enum PType { HAMMER, CHARACTER }
 
     public delegate void OnNotEnoughMoney();
 

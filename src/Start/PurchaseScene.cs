@@ -81,7 +81,7 @@ public static class PurchaseScene
         b.onClick.AddPersistentListener(p, "Select");
 
         p.index = i;
-        p.myType = PlayerInfo.PType.CHARACTER;
+        p.myType = PlayerInfo.PType.HAMMER;
         p.selectedSprite = Blank("itemSelected");
         p.deslectedSprite = Blank("itemDeselected");
         p.bgColor = new Color(0.3f + 0.04f * i, 0.5f, 0.9f - 0.04f * i);

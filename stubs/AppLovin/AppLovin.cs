@@ -7,12 +7,11 @@ using UnityEngine;
 
 public class AppLovin
 {
-	static string sdkKey;
 	static string listener;
 	static bool interstitialReady;
 	static bool rewardedReady;
 
-	public static void SetSdkKey(string key) { sdkKey = key; }
+	public static void SetSdkKey(string key) { }
 
 	public static void InitializeSdk() { Debug.Log("AppLovin: SDK initialized"); }
 

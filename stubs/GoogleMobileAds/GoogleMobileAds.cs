@@ -16,38 +16,16 @@ namespace GoogleMobileAds.Api
 
 	public class AdSize
 	{
-		public static readonly AdSize SmartBanner = new AdSize(0, 0);
-
-		public int Width;
-		public int Height;
-
-		public AdSize(int width, int height)
-		{
-			Width = width;
-			Height = height;
-		}
+		public static readonly AdSize SmartBanner = new AdSize();
 	}
 
-	public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+	public enum AdPosition { Bottom }
 
-	public class Reward : EventArgs
-	{
-		public string Type;
-		public double Amount;
-	}
+	public class Reward : EventArgs { }
 
 	public class BannerView
 	{
-		public readonly string AdUnitId;
-		public readonly AdSize AdSize;
-		public readonly AdPosition Position;
-
-		public BannerView(string adUnitId, AdSize adSize, AdPosition position)
-		{
-			AdUnitId = adUnitId;
-			AdSize = adSize;
-			Position = position;
-		}
+		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 	}
 
 	public class InterstitialAd
@@ -100,7 +78,7 @@ namespace GoogleMobileAds.Api
 			if (!loaded) return;
 			loaded = false;
 			Debug.Log("GoogleMobileAds: rewarded video " + adUnitId + " shown");
-			if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "coins", Amount = 10 });
+			if (OnAdRewarded != null) OnAdRewarded(this, new Reward());
 			if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
 		}
 	}

@@ -9,7 +9,7 @@ using UnityEngine;
 
 public enum LeanTweenType
 {
-	notUsed, linear, easeOutCubic, easeInOutQuad, easeInOutSine, easeOutBack, easeInOutBounce
+	linear, easeOutCubic, easeInOutQuad, easeInOutSine, easeOutBack, easeInOutBounce
 }
 
 public class LeanTween

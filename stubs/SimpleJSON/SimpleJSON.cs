@@ -2,7 +2,6 @@
 // As in SimpleJSON, a node turns into its plain value as a string (numbers and booleans as their
 // text), ToString() gives the node as JSON (a string quoted), a missing key or index gives a node
 // that equals null, and an object can also be read by position.
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.Encodings.Web;
 using System.Text.Json;

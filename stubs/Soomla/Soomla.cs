@@ -10,14 +10,10 @@ namespace Soomla
 {
 	public abstract class SoomlaEntity
 	{
-		public string Name;
-		public string Description;
 		public string ID;
 
 		protected SoomlaEntity(string name, string description, string id)
 		{
-			Name = name;
-			Description = description;
 			ID = id;
 		}
 	}

@@ -4,7 +4,6 @@
 // two ways to pay: with a virtual item (really takes the price, throws InsufficientFundsException
 // when short) and with the market (real money, handed to SoomlaStore.BuyMarketItem).
 using System;
-using Soomla;
 
 namespace Soomla.Store
 {
@@ -33,8 +32,6 @@ namespace Soomla.Store
 	{
 		protected VirtualItem(string name, string description, string itemId)
 			: base(name, description, itemId) { }
-
-		public string ItemId { get { return ID; } }
 
 		public virtual int GetBalance()
 		{
@@ -182,12 +179,10 @@ namespace Soomla.Store
 	public class PurchaseWithMarket : PurchaseType
 	{
 		public string ProductId;
-		public double Price;
 
 		public PurchaseWithMarket(string productId, double price)
 		{
 			ProductId = productId;
-			Price = price;
 		}
 
 		public override void Buy(string payload)

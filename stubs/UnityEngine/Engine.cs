@@ -38,7 +38,6 @@ namespace UnityEngine
             if (!sceneOrder.Contains(name)) sceneOrder.Add(name);
             sceneBuilders[name] = build;
         }
-        public static IReadOnlyList<string> Scenes => sceneOrder;
         internal static void RequestLoad(string name)
         {
             if (!sceneBuilders.ContainsKey(name)) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings"); return; }
@@ -168,7 +167,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour && !c.destroyed) got |= Call(c, name, arg);
             return got;
         }
-        internal static bool Send(Component c, string name, object arg) => Call(c, name, arg);
         public static void LogException(Exception ex)
         {
             Debug.LogError(ex.GetType().Name + ": " + ex.Message + "\n" + ex.StackTrace);
@@ -177,7 +175,6 @@ namespace UnityEngine
         // ---------- Invoke ----------
         internal static void AddInvoke(MonoBehaviour mb, string method, float time, float rate) => invokes.Add((mb, method, Time.time + time, rate));
         internal static void CancelInvoke(MonoBehaviour mb, string method) => invokes.RemoveAll(i => i.mb == mb && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour mb, string method) => invokes.Any(i => i.mb == mb && (method == null || i.method == method));
         internal static void Delay(float t, Action a) => delayed.Add((Time.time + t, a));
 
         // ---------- coroutines ----------
@@ -189,15 +186,11 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { routine = routine, owner = mb };
+            var co = new Coroutine { owner = mb };
             co.stack.Push(routine);
             coroutines.Add(co);
             Advance(co);
             return co;
-        }
-        internal static void StopCoroutines(MonoBehaviour mb, Func<Coroutine, bool> which)
-        {
-            foreach (Coroutine c in coroutines.Where(c => c.owner == mb && which(c)).ToArray()) c.done = true;
         }
         static bool Ready(Coroutine co, bool endOfFrame)
         {
@@ -316,9 +309,9 @@ namespace UnityEngine
         {
             bool isTrigger = a.isTrigger || b.isTrigger;
             foreach (GameObject g in Receivers(a))
-                Send(g, isTrigger ? trigger : collision, isTrigger ? (object)b : new Collision2D(b, a));
+                Send(g, isTrigger ? trigger : collision, isTrigger ? (object)b : new Collision2D(b));
             foreach (GameObject g in Receivers(b))
-                Send(g, isTrigger ? trigger : collision, isTrigger ? (object)a : new Collision2D(a, b));
+                Send(g, isTrigger ? trigger : collision, isTrigger ? (object)a : new Collision2D(a));
         }
 
         /// <summary>Two colliders start touching (the host declares it: there is no collision detection).</summary>
@@ -337,13 +330,13 @@ namespace UnityEngine
             bool trig = c.isTrigger || d.isTrigger;
             if (begin) touching3D.Add((c, d)); else touching3D.Remove((c, d));
             string msg = trig ? (begin ? "OnTriggerEnter" : "OnTriggerExit") : (begin ? "OnCollisionEnter" : "OnCollisionExit");
-            Send(c.gameObject, msg, trig ? (object)d : new Collision(d));
-            Send(d.gameObject, msg, trig ? (object)c : new Collision(c));
+            Send(c.gameObject, msg, trig ? (object)d : new Collision());
+            Send(d.gameObject, msg, trig ? (object)c : new Collision());
             return true;
         }
 
         // ---------- Instantiate ----------
-        internal static Object Clone(Object original, Transform parent, Vector3? pos, Quaternion? rot)
+        internal static Object Clone(Object original, Transform parent)
         {
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
@@ -355,8 +348,6 @@ namespace UnityEngine
                 if (pair.Key is Component && !(pair.Key is Transform)) Remap(pair.Value, map);
             copy.name = src.name + "(Clone)";
             if (parent != null) copy.transform.SetParent(parent, false);
-            if (pos.HasValue) copy.transform.position = pos.Value;
-            if (rot.HasValue) copy.transform.rotation = rot.Value;
             if (building == 0 && copy.activeInHierarchy) Activate(copy);
             return original is GameObject ? copy : map[original];
         }
@@ -448,9 +439,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time;
-        public static float fixedTime => time;
         public static int frameCount { get; private set; }
         internal static bool inFixed;
         static float frameDelta;
@@ -464,13 +452,12 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded => true;
     }
 
     public static class SceneManager
@@ -478,12 +465,9 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         internal static void FireLoaded(Scene s) => sceneLoaded?.Invoke(s, LoadSceneMode.Single);
         public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene, buildIndex = Engine.ActiveSceneIndex };
-        public static int sceneCountInBuildSettings => Engine.Scenes.Count;
         public static void LoadScene(string name) => Engine.RequestLoad(name);
         public static void LoadScene(int index) => Engine.RequestLoad(Engine.SceneName(index) ?? "#" + index);
-        public static void LoadScene(string name, LoadSceneMode mode) => LoadScene(name);
         public static AsyncOperation LoadSceneAsync(string name) { LoadScene(name); return new AsyncOperation(); }
-        public static AsyncOperation LoadSceneAsync(int index) { LoadScene(index); return new AsyncOperation(); }
     }
 }
 
@@ -492,7 +476,5 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone => true;
-        public float progress => 1;
-        public bool allowSceneActivation { get; set; } = true;
     }
 }

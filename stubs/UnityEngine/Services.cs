@@ -35,25 +35,14 @@ namespace UnityEngine
         public static void SetString(string key, string v) => Put(key, v);
         public static int GetInt(string key, int def = 0) =>
             Values.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int i) ? i : def;
-        public static float GetFloat(string key, float def = 0) =>
-            Values.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : def;
         public static string GetString(string key, string def = "") =>
             Values.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.String ? e.GetString() : def;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, Mouse0 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public struct Touch
-    {
-        public int fingerId;
-        public Vector2 position;
-        public Vector2 deltaPosition;
-        public TouchPhase phase;
-        public int tapCount;
-    }
+    public enum KeyCode { Escape }
+    public struct Touch { public Vector2 position; }
 
     public static class Input
     {
@@ -61,7 +50,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         static bool mouseDown, mouseHeld, mouseUp;
         public static Vector3 mousePosition { get; set; } = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-        public static bool multiTouchEnabled { get; set; }
 
         /// <summary>A press of the screen: down on the next frame, up on the one after.</summary>
         public static void Tap()
@@ -80,33 +68,20 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int b) => b == 0 && mouseDown;
         public static bool GetMouseButtonUp(int b) => b == 0 && mouseUp;
-        public static bool GetMouseButton(int b) => b == 0 && mouseHeld;
-        public static bool GetKeyDown(KeyCode k) => down.Contains(k);
         public static bool GetKeyUp(KeyCode k) => up.Contains(k);
-        public static bool GetKey(KeyCode k) => held.Contains(k);
-        public static bool anyKeyDown => down.Count > 0 || mouseDown;
         public static int touchCount => mouseHeld || mouseUp ? 1 : 0;
-        public static Touch GetTouch(int i) => touches[i];
-        public static Touch[] touches => touchCount == 0 ? new Touch[0] : new[] { new Touch {
-            position = mousePosition, phase = mouseDown ? TouchPhase.Began : mouseUp ? TouchPhase.Ended : TouchPhase.Stationary, tapCount = 1 } };
+        public static Touch[] touches => touchCount == 0 ? new Touch[0] : new[] { new Touch { position = mousePosition } };
     }
 
     public static class Debug
     {
         public static void Log(object m) => Console.WriteLine("[log] " + m);
-        public static void LogWarning(object m) => Console.WriteLine("[warning] " + m);
         public static void LogError(object m)
         {
             Engine.Errors.Add(m?.ToString());
             Console.WriteLine("[error] " + m);
         }
-        public static void LogException(Exception e) => Engine.LogException(e);
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 b, Color c) { }
     }
-
-    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer, WindowsEditor }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -119,35 +94,24 @@ namespace UnityEngine
                 return p;
             }
         }
-        public static string dataPath => AppContext.BaseDirectory;
         public static string version => Environment.GetEnvironmentVariable("GAME_VERSION") ?? "1.0";
-        public static string identifier => "com.example.swing";
-        public static string productName => "Swing";
         public static bool isEditor => false;
         public static bool isMobilePlatform => true;
-        public static bool isPlaying => true;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;   // the platform default
         public static readonly List<string> OpenedURLs = new List<string>();
         public static void OpenURL(string url) { OpenedURLs.Add(url); Console.WriteLine("[open url] " + url); }
         public static void Quit() { Engine.QuitRequested = true; Console.WriteLine("[quit]"); }
-        public static void CaptureScreenshot(string path) => File.WriteAllBytes(Path.Combine(persistentDataPath, path), new Texture2D(Screen.width, Screen.height).EncodeToPNG());
     }
 
     public static class Screen
     {
         public static int width => 720;
         public static int height => 1280;
-        public static float dpi => 320;
-        public static int sleepTimeout { get; set; }
     }
-    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public class TextAsset : Object
     {
         public string text { get; internal set; }
-        public byte[] bytes { get; internal set; }
         public override string ToString() => text;
     }
 
@@ -171,7 +135,7 @@ namespace UnityEngine
             if (image && t == typeof(Sprite))
             { var tex = new Texture2D(2, 2) { name = name }; tex.LoadImage(File.ReadAllBytes(file)); return Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f)); }
             if (!image && (t == typeof(TextAsset) || t == typeof(Object)))
-            { byte[] b = File.ReadAllBytes(file); return new TextAsset { name = name, bytes = b, text = Encoding.UTF8.GetString(b) }; }
+            { byte[] b = File.ReadAllBytes(file); return new TextAsset { name = name, text = Encoding.UTF8.GetString(b) }; }
             return null;
         }
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
@@ -183,25 +147,19 @@ namespace UnityEngine
             if (!Directory.Exists(dir)) return new T[0];
             return Directory.GetFiles(dir).OrderBy(f => f).Select(f => LoadFile(f, typeof(T)) as T).Where(o => o != null).ToArray();
         }
-        public static Object[] LoadAll(string path) => LoadAll<Object>(path);
-        public static Object[] LoadAll(string path, Type t) => LoadAll<Object>(path).Where(t.IsInstanceOfType).ToArray();
     }
 
     public class WWW : IDisposable
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-        public string url { get; }
         public string error { get; }
         public byte[] bytes { get; } = new byte[0];
         public string text => Encoding.UTF8.GetString(bytes);
-        public bool isDone => true;
-        public float progress => 1;
         public ThreadPriority threadPriority { get; set; }
 
         /// <summary>Fetches at once. Hosts named in GAME_HOST_MAP ("host=127.0.0.1:port,...") go to this machine; others are not reached.</summary>
         public WWW(string url)
         {
-            this.url = url;
             try
             {
                 var uri = new Uri(url);
@@ -218,19 +176,16 @@ namespace UnityEngine
         {
             get { var t = new Texture2D(2, 2); if (error == null) t.LoadImage(bytes); return t; }
         }
-        public void LoadImageIntoTexture(Texture2D t) => t.LoadImage(bytes);
         public void Dispose() { }
     }
 
-    public enum ThreadPriority { Low, BelowNormal, Normal, High }
-    public enum TextureFormat { RGB24, RGBA32, ARGB32 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum ThreadPriority { Low }
+    public enum TextureFormat { RGB24 }
 
     public class Texture : Object
     {
         public virtual int width { get; protected set; }
         public virtual int height { get; protected set; }
-        public FilterMode filterMode { get; set; }
     }
 
     public class Texture2D : Texture
@@ -238,7 +193,6 @@ namespace UnityEngine
         byte[] png;
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-        public static Texture2D whiteTexture => new Texture2D(4, 4);
 
         /// <summary>Reads PNG bytes: the size comes from the IHDR chunk.</summary>
         public bool LoadImage(byte[] data)
@@ -251,8 +205,6 @@ namespace UnityEngine
         }
         public void ReadPixels(Rect source, int x, int y) { png = null; }
         public void Apply() { }
-        public void SetPixel(int x, int y, Color c) { png = null; }
-        public Color GetPixel(int x, int y) => Color.white;
 
         /// <summary>The loaded PNG, or a blank white PNG of the texture's size (the screen is not drawn).</summary>
         public byte[] EncodeToPNG()
@@ -295,12 +247,9 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
         public float pixelsPerUnit => 100;
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / 100f, rect.height / 100f, 0));
-        public static Sprite Create(Texture2D t, Rect r, Vector2 pivot) => new Sprite { texture = t, rect = r, name = t?.name ?? "" };
-        public static Sprite Create(Texture2D t, Rect r, Vector2 pivot, float pixelsPerUnit) => Create(t, r, pivot);
+        public static Sprite Create(Texture2D t, Rect r, Vector2 pivot) => new Sprite { texture = t, name = t?.name ?? "" };
         /// <summary>A blank placeholder sprite (missing art).</summary>
-        public static Sprite Blank(string name) => new Sprite { texture = new Texture2D(4, 4) { name = name }, rect = new Rect(0, 0, 100, 100), name = name };
+        public static Sprite Blank(string name) => new Sprite { texture = new Texture2D(4, 4) { name = name }, name = name };
     }
 }

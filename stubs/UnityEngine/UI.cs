@@ -12,7 +12,6 @@ using UnityEngine.UI;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public class UnityEvent
     {
@@ -21,10 +20,8 @@ namespace UnityEngine.Events
         internal readonly List<(Object target, string method, object arg)> persistent = new List<(Object, string, object)>();
         public void AddListener(UnityAction a) => listeners.Add(a);
         public void RemoveListener(UnityAction a) => listeners.Remove(a);
-        public void RemoveAllListeners() => listeners.Clear();
         /// <summary>Wires the event to a handler by name, as a scene file holds it (copies follow Instantiate).</summary>
         public void AddPersistentListener(Object target, string method, object arg = null) => persistent.Add((target, method, arg));
-        public int GetPersistentEventCount() => persistent.Count;
         public void Invoke()
         {
             foreach (var p in persistent.ToArray())
@@ -47,15 +44,6 @@ namespace UnityEngine.Events
             foreach (var p in persistent) e.persistent.Add((remap(p.target), p.method, p.arg));
         }
     }
-
-    public class UnityEvent<T0>
-    {
-        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> a) => listeners.Add(a);
-        public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
-        public void RemoveAllListeners() => listeners.Clear();
-        public void Invoke(T0 v) { foreach (var a in listeners.ToArray()) a(v); }
-    }
 }
 
 namespace UnityEngine.EventSystems
@@ -64,7 +52,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position { get; set; }
-        public GameObject pointerPress { get; set; }
         public PointerEventData(EventSystem es) { }
     }
     public struct RaycastResult { public GameObject gameObject; }
@@ -72,9 +59,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData e); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData e); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData e); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData e); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData e); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData e); }
 
     public class EventSystem : Behaviour
     {
@@ -97,34 +81,19 @@ namespace UnityEngine.EventSystems
             for (Transform t = pressed != null && pointerOverUI ? pressed.transform : null; t != null; t = t.parent)
                 results.Add(new RaycastResult { gameObject = t.gameObject });
         }
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject go) => currentSelectedGameObject = go;
-        /// <summary>True while the host presses a UI button, false for a tap on the screen.</summary>
-        public bool IsPointerOverGameObject() => pointerOverUI;
-        public bool IsPointerOverGameObject(int id) => pointerOverUI;
     }
 }
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceCamera }
     public class Canvas : Behaviour
     {
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
-        public bool overrideSorting { get; set; }
         public float planeDistance { get; set; } = 100;
     }
-    public class CanvasGroup : Behaviour
-    {
-        public float alpha { get; set; } = 1;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
-    }
-    public class Font : Object { }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 }
 
 namespace UnityEngine.UI
@@ -132,12 +101,7 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
         public Material material { get; set; } = new Material();
-        public RectTransform rectTransform => transform as RectTransform;
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => color = new Color(color.r, color.g, color.b, alpha);
-        public void SetAllDirty() { }
-        public void SetNativeSize() { }
         internal override Component CloneFor(GameObject target)
         {
             var g = (Graphic)base.CloneFor(target);
@@ -150,38 +114,24 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
-        public Font font { get; set; }
-        public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get; set; }
-        public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
         public float fillAmount { get; set; } = 1;
-        public bool preserveAspect { get; set; }
-        public bool fillClockwise { get; set; } = true;
     }
 
     public class RawImage : MaskableGraphic
     {
         public Texture texture { get; set; }
-        public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
     }
 
     public class Mask : Behaviour { public bool showMaskGraphic { get; set; } = true; }
-    public class RectMask2D : Behaviour { }
 
     public class Selectable : Behaviour
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        public enum Transition { None, ColorTint }
         public Transition transition { get; set; } = Transition.ColorTint;
         public bool interactable { get; set; } = true;
         public Graphic targetGraphic { get; set; }
@@ -207,41 +157,21 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable
-    {
-        public class ToggleEvent : UnityEvent<bool> { }
-        bool on = true;
-        public ToggleEvent onValueChanged { get; private set; } = new ToggleEvent();
-        public bool isOn { get => on; set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
-    }
+    public class Toggle : Selectable { }
 
     public class ScrollRect : Behaviour
     {
-        public enum MovementType { Unrestricted, Elastic, Clamped }
+        public enum MovementType { Unrestricted, Elastic }
         public RectTransform content { get; set; }
-        public RectTransform viewport { get; set; }
-        public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public bool inertia { get; set; } = true;
         public MovementType movementType { get; set; } = MovementType.Elastic;
         public Vector2 velocity { get; set; }
-        public Vector2 normalizedPosition { get; set; }
-        public float horizontalNormalizedPosition { get => normalizedPosition.x; set => normalizedPosition = new Vector2(value, normalizedPosition.y); }
-        public float verticalNormalizedPosition { get => normalizedPosition.y; set => normalizedPosition = new Vector2(normalizedPosition.x, value); }
-        public UnityEvent<Vector2> onValueChanged { get; } = new UnityEvent<Vector2>();
     }
-
-    public class CanvasScaler : Behaviour { }
-    public class LayoutGroup : Behaviour { }
-    public class HorizontalLayoutGroup : LayoutGroup { }
-    public class VerticalLayoutGroup : LayoutGroup { }
-    public class GridLayoutGroup : LayoutGroup { public Vector2 cellSize { get; set; } }
-    public class ContentSizeFitter : Behaviour { }
 }
 
 namespace UnityEngine.Video
 {
-    public enum VideoSource { VideoClip, Url }
+    public enum VideoSource { Url }
     public class VideoPlayer : Behaviour
     {
         public bool playOnAwake { get; set; } = true;
@@ -249,7 +179,6 @@ namespace UnityEngine.Video
         public string url { get; set; }
         public bool isLooping { get; set; }
         public bool isPrepared { get; private set; }
-        public bool isPlaying { get; private set; }
         public Texture texture { get; private set; }
         /// <summary>Fetches the video through WWW; its frame is a blank texture (nothing is decoded).</summary>
         public void Prepare()
@@ -259,9 +188,8 @@ namespace UnityEngine.Video
             isPrepared = www.error == null;
             if (!isPrepared) Debug.LogError("VideoPlayer cannot play url " + url + ": " + www.error);
         }
-        public void Play() { if (!isPrepared) Prepare(); isPlaying = isPrepared; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
+        public void Play() { if (!isPrepared) Prepare(); }
+        public void Stop() { }
     }
 }
 
@@ -282,7 +210,7 @@ namespace UnityEngine
             EventSystem.pressed = b.gameObject;
             try
             {
-                var e = new PointerEventData(EventSystem.current) { pointerPress = b.gameObject };
+                var e = new PointerEventData(EventSystem.current);
                 foreach (var h in b.gameObject.GetComponents<IPointerDownHandler>()) Guard(() => h.OnPointerDown(e));
                 foreach (var h in b.gameObject.GetComponents<IPointerUpHandler>()) Guard(() => h.OnPointerUp(e));
                 foreach (var h in b.gameObject.GetComponents<IPointerClickHandler>()) Guard(() => h.OnPointerClick(e));
