@@ -99,7 +99,7 @@ public static class GameplayScene
     }
 
     /// <summary>The popup (Notification): buttons [0] Yes, [1] No, [2] Ok (also Resume), [3] ShareScore; the pause picture holds PauseButtons.</summary>
-    static void Popup()
+    internal static void Popup()
     {
         GameObject root = Go("Notification");
         Notification n = root.AddComponent<Notification>();
@@ -152,7 +152,7 @@ public static class GameplayScene
     }
 
     /// <summary>The background canvas: the scrolling background (BGScroll), the character's background (SetBG) and the hills.</summary>
-    static void Background(Camera camera)
+    internal static void Background(Camera camera)
     {
         GameObject go = Go("CanvasBG");
         Canvas c = go.AddComponent<Canvas>();
