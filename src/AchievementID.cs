@@ -21,12 +21,12 @@ public class AchievementID : MonoBehaviour {
 			return;
 		}
 
-        if(IStore.GetBalance(name)<=0)
+        if(IStore.GetBalance(name)>0)
         {
-                lockS.SetActive(true);
+                lockS.SetActive(false);
         }
         else{
-                lockS.SetActive(false);
+                lockS.SetActive(true);
         }
 
 

@@ -12,8 +12,6 @@ public class IncentiveService
 		FACEBOOK_INVITE
 	}
 
-	public const int FACEBOOK_INVITE_REWARD = 25;
-
 	private static IncentiveService instance;
 
 	public static IncentiveService Instance
@@ -35,7 +33,7 @@ public class IncentiveService
 		if (CURRENT_OFFER == OFFERS.FACEBOOK_INVITE)
 		{
 			PlayerPrefs.SetInt(BonusCurrency.FB_INVITED, 1);
-			BonusCurrency.Instance.ShowCelebration(FACEBOOK_INVITE_REWARD);
+			BonusCurrency.Instance.ShowCelebration(25);
 		}
 	}
 }

@@ -127,7 +127,7 @@ public class Manager : MonoBehaviour {
 		yield return new WaitForEndOfFrame ();
 		treeAnim.EnableTree ();
 		eventFilter.SetActive(false);
-		if (wasInGameplay && !gameStarted) RateApp.CheckForReviewApp (); // back home from a game over
+		if (wasInGameplay && !gameStarted) RateApp.CheckForReviewApp (); // back home after a game
 
 		if( ScoreManager.Instance.UIRubyScore != null)
 			ScoreManager.Instance.UIRubyScore.text = IStore.GetBalance ("vc").ToString ();

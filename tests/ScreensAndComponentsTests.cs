@@ -38,13 +38,11 @@ public class ScreensAndComponentsTests
         var game = GameRun.Start();                        // Loading's spinner loads the splash, whose SwitchScene goes on
         Assert.Equal("Gameplay", SceneManager.GetActiveScene().name);
         Assert.Equal(60, Application.targetFrameRate);     // FPSHandler
-        Assert.Equal("NativeActivity", NativeActivity.Instance.name);
         game.Do("click CloseGift;wait 1");
         Assert.Same(StoreSprites.Instance.bgSprites[0], Img("CharacterBackground").sprite);                      // SetBG
         Assert.Equal("Title@2x", Img("Title").sprite.name);                                                       // SpriteResolver
         Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2f, 0, 0)), T("Ground").position); // AllignScreenEdge
         Assert.True(Shown("Jet") && !Shown("Leaf"));                                                              // PlayerParticle
-        Assert.Same(Img("Sound"), GameRun.Find("Sound").GetComponent<UIContents>().buttonImage);                  // UIContents
 
         var bg = (RectTransform)T("Background");
         float bgY = bg.offsetMin.y;

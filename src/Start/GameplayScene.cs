@@ -49,14 +49,12 @@ public static class GameplayScene
         // after ScoreManager: its score event handler reads the score ScoreManager has just counted
         Go("SocialService").AddComponent<SocialService>();
 
-        Player player = World();
-        ppm.playerCharacterHolder = player.transform.GetChild(0).gameObject;
+        World();
 
         GameObject canvas = Go("Canvas");
         Canvas c = canvas.AddComponent<Canvas>();
         c.renderMode = RenderMode.ScreenSpaceCamera;
         c.worldCamera = camera;
-        manager.menuCanvas = canvas;
         manager.eventFilter = Img("EventFilter", canvas).gameObject;
         manager.treeAnim = Trees(canvas);
         Hud(canvas);
@@ -107,7 +105,6 @@ public static class GameplayScene
         canvas.AddComponent<Canvas>().sortingOrder = 200;
         n.canvas = canvas;
         n.bg = Img("PopupShade", canvas);
-        n.NotificationPanel = Img("PopupPanel", canvas);
 
         GameObject pop = Ui("PopUp", canvas);
         n.UIParentPopUp = pop;
@@ -146,7 +143,6 @@ public static class GameplayScene
 
         GameObject bar = Hide(Ui("ProgressBar", canvas));
         n.UIParentProgressBar = bar;
-        n.UIProgressBarPanel = Img("ProgressPanel", bar);
         n.UIProgressBarLoading = Img("ProgressLoading", bar).gameObject;
         n.UIProgressBarLoadingText = Label("ProgressText", bar, "...");
     }
@@ -168,7 +164,7 @@ public static class GameplayScene
     }
 
     /// <summary>The world: contact boxes, the saw, the player, the dead sprite and a bird.</summary>
-    static Player World()
+    static void World()
     {
         Box("Ground", new Vector3(0, -4, 0), "Ground", false).AddComponent<AllignScreenEdge>().se = AllignScreenEdge.ScreenEdge.Bottom;
         Box("SensorGround", new Vector3(0, -3.5f, 0), "SensorGround", true);
@@ -246,8 +242,6 @@ public static class GameplayScene
         bs.normalColor = Color.white;
         bs.hoverColor = Color.gray;
         bs.onClick = new UnityEvent();
-        manager.birdAnim = bird.gameObject;
-        return player;
     }
 
     static TreeAnime Trees(GameObject canvas)
@@ -305,7 +299,6 @@ public static class GameplayScene
         items.settingsBar = Settings(home);
 
         context.commonParent = home;
-        context.mainButtonsParent = items.listLeft;
         context.score = scores.UIGamePlayScore.gameObject;
         return home;
     }
@@ -335,8 +328,7 @@ public static class GameplayScene
         GameObject revive = Press("Revive", home, buttons, "DoRevival").gameObject;
         manager.revivalButton = revive;
         manager.revivalVideo = Hide(Img("ReviveVideo", revive).gameObject);
-        manager.revivalStar = Img("ReviveStar", revive).gameObject;
-        manager.revivalStar.AddComponent<ZRotation>();
+        Img("ReviveStar", revive).gameObject.AddComponent<ZRotation>();
         GameObject timer = Ui("ReviveTimer", revive);
         timer.AddComponent<Revival>().full = Img("ReviveTimerFill", timer);
         Hide(revive);
@@ -413,9 +405,7 @@ public static class GameplayScene
         mg.parent = Ui("GamesGrid", more);
         mg.cell = Prefab("GamesCell");
         mg.cell.AddComponent<RectTransform>();
-        GamesCell cell = mg.cell.AddComponent<GamesCell>();
-        cell.url = "";
-        cell.image = mg.cell.AddComponent<RawImage>();
+        mg.cell.AddComponent<GamesCell>().image = mg.cell.AddComponent<RawImage>();
         return left;
     }
 
@@ -443,7 +433,6 @@ public static class GameplayScene
         bonus.settingsOption = options.transform;
         Button sound = Press("Sound", options, buttons, "ToggleSound");
         sound.gameObject.AddComponent<UIContents>().buttonImage = sound.image;
-        context.UISound = sound.image;
         bonus.music = Press("Music", options, pauseButtons, "ToggleMusic").gameObject;
         bonus.language = Press("Language", options, buttons, "Language").gameObject;
         Press("RemoveAds", options, buttons, "RemoveAD");
@@ -457,7 +446,6 @@ public static class GameplayScene
         GameObject go = Ui("Tutorial", canvas);
         Tutorial t = go.AddComponent<Tutorial>();
         t.hand = Hide(Img("Hand", go).gameObject);
-        t.ring = Img("Ring", go).gameObject;
         t.touch = Img("Touch", go);
         Label("TutorialText", go, "Tap to jump over the saw");
         return Hide(go);

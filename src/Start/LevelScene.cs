@@ -24,22 +24,13 @@ public static class LevelScene
         snap.scrollPanel = (RectTransform)panel.transform;
 
         string[] ids = { "Circle", IStoreIDS.OCTAGON, IStoreIDS.RECTANGLE };
-        int[] costs = { 0, 250, 250 };
         snap.items = new GameObject[ids.Length];
         for (int i = 0; i < ids.Length; i++)
         {
             GameObject item = Img(ids[i], panel).gameObject;
             AchievementID a = item.AddComponent<AchievementID>();
-            a.id = ids[i];
-            a.levelKey = ids[i];
-            a.prevLevelName = i > 0 ? ids[i - 1] : string.Empty;
-            a.cost = costs[i];
-            a.costS = costs[i].ToString();
-            a.lockS = Img(ids[i] + "Lock", item).gameObject;
-            a.lockS.SetActive(i > 0);
-            Label(ids[i] + "Locked", a.lockS, "Locked");
+            if (i > 0) Label(ids[i] + "Locked", a.lockS = Img(ids[i] + "Lock", item).gameObject, "Locked");
             Label(ids[i] + "Name", item, "Level " + (i + 1));
-            if (i > 0) Label(ids[i] + "Cost", item, a.costS);
             snap.items[i] = item;
         }
         MenuKit.Back(canvas, buttons);

@@ -15,7 +15,7 @@ public static class PlatformScene
         GameObject rig = Go("CameraRig");
         rig.transform.position = new Vector3(0, 2, -4);
         GameObject cam = Go("Main Camera", rig, "MainCamera");
-        cam.AddComponent<Camera>().orthographic = false;
+        cam.AddComponent<Camera>();
         cam.transform.localEulerAngles = new Vector3(30, 0, 0);
 
         // one bar of a platform; Platform copies it platformCount times and colours and turns them

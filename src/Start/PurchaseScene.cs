@@ -19,12 +19,9 @@ public static class PurchaseScene
 
         GameObject pageGo = Ui("PurchasePage", canvas);
         PurchasePage page = pageGo.AddComponent<PurchasePage>();
-        page.bgImage = Img("Backdrop", pageGo);
+        Image backdrop = Img("Backdrop", pageGo);
         page.ground = Img("Ground", pageGo);
         page.bgColor = new[] { new Color(0.2f, 0.6f, 0.9f), new Color(0.9f, 0.4f, 0.3f) };
-        page.strokeColor = new[] { Color.white, Color.black };
-        page.selectedItemSprite = Blank("selectedItem");
-        page.deselectedItemSprite = Blank("deselectedItem");
         page.selectBarColor = Color.white;
         page.deselectBarColor = Color.gray;
 
@@ -46,14 +43,13 @@ public static class PurchaseScene
         scroll.vertical = false;
         scrollGo.AddComponent<Mask>();
         page.scroll = scroll;
-        page.platformScroll = scroll;
 
         GameObject holder = Ui("CharHolder", scrollGo);
         scroll.content = (RectTransform)holder.transform;
         holder.AddComponent<RectSnap>();
         page.purchaseCharHolder = holder;
 
-        for (int i = 0; i < Items; i++) Item(i, holder, page.bgImage);
+        for (int i = 0; i < Items; i++) Item(i, holder, backdrop);
         page.arrow = Ui("Arrow", pageGo);
         Img("ArrowImage", page.arrow);
 
@@ -85,19 +81,12 @@ public static class PurchaseScene
         p.selectedSprite = Blank("itemSelected");
         p.deslectedSprite = Blank("itemDeselected");
         p.bgColor = new Color(0.3f + 0.04f * i, 0.5f, 0.9f - 0.04f * i);
-        p.levelColor = p.bgColor;
-        p.barColor = p.bgColor;
         p.backdrop = backdrop;
 
         p.bg = Img("Bg", go);
         p.itemImage = Img("Item", go).gameObject;
         p.price = Label("char" + i + "Price", go).gameObject;
         p.lockedItemImage = Img("char" + i + "Lock", go).gameObject;
-        p.playerMainSprite = SceneKit.Sprite("MainSprite", go);
-        p.playerParticle = Go("Particle", go);
-        p.playerParticle.AddComponent<ParticleSystem>();
-        p.playerDestroyParticle = Go("DestroyParticle", go);
-        p.playerDestroyParticle.AddComponent<ParticleSystem>();
 
         Button ad = MenuKit.Effects(Btn("UnlockForAds" + i, go, p, "UnlockForAds"));
         ad.transform.localPosition = new Vector3(0, -120, 0);

@@ -20,8 +20,6 @@ public static class SceneKit
     /// <summary>A prefab: kept out of the scene, copied by Instantiate.</summary>
     public static GameObject Prefab(string name) => Engine.Asset(new GameObject(name));
 
-    public static T Add<T>(GameObject go) where T : Component => go.AddComponent<T>();
-
     public static GameObject Ui(string name, GameObject parent)
     {
         GameObject go = Go(name, parent);

@@ -132,8 +132,6 @@ public static class SplashScene
         foreach (FieldInfo f in typeof(SoundManager).GetFields())
             if (f.FieldType == typeof(AudioSource)) f.SetValue(s, Audio(f.Name, go, f.Name == "bgSound1" || f.Name == "gameplayStart"));
         s.jumpSounds = new[] { Audio("jump0", go), Audio("jump1", go), Audio("jump2", go) };
-        s.soundOnSprite = Blank("soundOn");
-        s.soundOffSprite = Blank("soundOff");
     }
 
     /// <summary>CrossPromotion: the house-ad canvas (BG, DownloadImage, Close) and the More Games canvas (Base with the games).</summary>

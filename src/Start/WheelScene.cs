@@ -70,8 +70,6 @@ public static class WheelScene
 
         w.insufficientMessage = Label("InsufficientMessage", canvas, "Not enough rubies: a spin costs 100").gameObject;
         w.insufficientMessage.transform.localPosition = new Vector3(-800, -500, 0);
-        w.insufficientMessage2 = Label("InsufficientMessage2", canvas).gameObject;
-        w.insufficientMessage2.transform.localPosition = new Vector3(-800, -600, 0);
 
         w.watchAd1 = MenuKit.Effects(Btn("ViewAd", canvas, w, "ViewAd"), zoom: true).gameObject;
         w.watchAd1.transform.localPosition = new Vector3(0, -650, 0);

@@ -49,7 +49,7 @@ namespace Soomla.Store
 			throw new VirtualItemNotFoundException("itemId", itemId);
 		}
 
-		public static PurchasableVirtualItem GetPurchasableItemWithProductId(string productId)
+		internal static PurchasableVirtualItem GetPurchasableItemWithProductId(string productId)
 		{
 			PurchasableVirtualItem item;
 			if (productId != null && byProductId.TryGetValue(productId, out item)) return item;

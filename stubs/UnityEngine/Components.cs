@@ -10,12 +10,9 @@ namespace UnityEngine
 {
     public class Material : Object
     {
-        public Color color { get; set; } = Color.white;
-        public Vector2 mainTextureOffset { get; set; }
-        public Texture mainTexture { get; set; }
         public int renderQueue { get; set; } = 3000;
         public Material() { }
-        public Material(Material m) { color = m.color; mainTextureOffset = m.mainTextureOffset; mainTexture = m.mainTexture; }
+        public Material(Material m) { renderQueue = m.renderQueue; }
     }
 
     public class Renderer : Component
@@ -47,10 +44,8 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
-        public float orthographicSize { get; set; } = 5;
-        public bool orthographic { get; set; } = true;
         public Color backgroundColor { get; set; } = Color.black;
-        float UnitsPerPixel => orthographicSize * 2 / Screen.height;
+        float UnitsPerPixel => 10f / Screen.height;   // an orthographic size of 5
         public Vector3 ScreenToWorldPoint(Vector3 p) =>
             transform.position + new Vector3((p.x - Screen.width / 2f) * UnitsPerPixel, (p.y - Screen.height / 2f) * UnitsPerPixel, p.z);
         public Vector3 WorldToScreenPoint(Vector3 w)
@@ -132,10 +127,7 @@ namespace UnityEngine
         public float drag { get; set; }
         public float angularDrag { get; set; } = 0.05f;
         public RigidbodyType2D bodyType { get; set; }
-        public bool simulated { get; set; } = true;
-        public bool freezeRotation { get; set; }
         public RigidbodyConstraints2D constraints { get; set; }
-        public float inertia { get; set; } = 1;
 
         public void AddForce(Vector2 f, ForceMode2D mode)
         {
@@ -145,12 +137,12 @@ namespace UnityEngine
         public void AddTorque(float t, ForceMode2D mode = ForceMode2D.Force)
         {
             if (bodyType != RigidbodyType2D.Dynamic) return;
-            angularVelocity += (mode == ForceMode2D.Impulse ? t / inertia : t / inertia * Time.fixedDeltaTime) * Mathf.Rad2Deg;
+            angularVelocity += (mode == ForceMode2D.Impulse ? t : t * Time.fixedDeltaTime) * Mathf.Rad2Deg;   // inertia 1
         }
 
         internal void Integrate(float dt)
         {
-            if (!simulated || bodyType == RigidbodyType2D.Static) return;
+            if (bodyType == RigidbodyType2D.Static) return;
             if (bodyType == RigidbodyType2D.Dynamic)
             {
                 velocity += Physics2D.gravity * gravityScale * dt;
@@ -161,7 +153,7 @@ namespace UnityEngine
             if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0;
             if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0;
             transform.position += (Vector3)(v * dt);
-            if (!freezeRotation && (constraints & RigidbodyConstraints2D.FreezeRotation) == 0 && angularVelocity != 0)
+            if ((constraints & RigidbodyConstraints2D.FreezeRotation) == 0 && angularVelocity != 0)
                 transform.Rotate(0, 0, angularVelocity * dt, Space.World);
         }
     }
@@ -173,7 +165,6 @@ namespace UnityEngine
         public float mass { get; set; } = 1;
         public float drag { get; set; }
         public float angularDrag { get; set; } = 0.05f;
-        public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
         public void AddForce(Vector3 f)
         {
@@ -183,7 +174,7 @@ namespace UnityEngine
         internal void Integrate(float dt)
         {
             if (isKinematic) return;
-            if (useGravity) velocity += new Vector3(0, -9.81f, 0) * dt;
+            velocity += new Vector3(0, -9.81f, 0) * dt;
             velocity *= 1f / (1f + dt * drag);
             angularVelocity *= 1f / (1f + dt * angularDrag);
             transform.position += velocity * dt;

@@ -149,7 +149,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         public string error { get; }
@@ -176,7 +176,6 @@ namespace UnityEngine
         {
             get { var t = new Texture2D(2, 2); if (error == null) t.LoadImage(bytes); return t; }
         }
-        public void Dispose() { }
     }
 
     public enum ThreadPriority { Low }

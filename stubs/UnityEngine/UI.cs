@@ -101,13 +101,6 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public Material material { get; set; } = new Material();
-        internal override Component CloneFor(GameObject target)
-        {
-            var g = (Graphic)base.CloneFor(target);
-            g.material = new Material(material);
-            return g;
-        }
     }
     public class MaskableGraphic : Graphic { }
 
@@ -133,7 +126,6 @@ namespace UnityEngine.UI
     {
         public enum Transition { None, ColorTint }
         public Transition transition { get; set; } = Transition.ColorTint;
-        public bool interactable { get; set; } = true;
         public Graphic targetGraphic { get; set; }
         public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
     }
@@ -201,7 +193,7 @@ namespace UnityEngine
         public static bool Click(string name)
         {
             Button b = AllObjects().Where(g => g.name == name && g.activeInHierarchy)
-                .Select(g => g.GetComponent<Button>()).FirstOrDefault(x => x != null && x.enabled && x.interactable);
+                .Select(g => g.GetComponent<Button>()).FirstOrDefault(x => x != null && x.enabled);
             if (b == null) return false;
             // a press arrives within a frame, after the Start of everything shown since the last one
             foreach (MonoBehaviour m in Running())
@@ -231,7 +223,7 @@ namespace UnityEngine
                 Text t = g.GetComponent<Text>();
                 if (t != null && t.enabled && t.text.Length > 0) sb.AppendLine("  text " + g.name + ": " + t.text.Replace("\n", " / "));
             }
-            var buttons = Ordered().Where(g => g.GetComponent<Button>() is Button b && b.enabled && b.interactable).Select(g => g.name);
+            var buttons = Ordered().Where(g => g.GetComponent<Button>() is Button b && b.enabled).Select(g => g.name);
             sb.AppendLine("  buttons: " + string.Join(", ", buttons.Distinct()));
             return sb.ToString();
         }

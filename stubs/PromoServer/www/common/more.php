@@ -2,7 +2,7 @@
  "version": 2,
  "moreGames": [
   [
-   "Swing",
+   "This game",
    "com.ralvetro.swing",
    "swing",
    "https://play.google.com/store/apps/details?id=com.ralvetro.swing"
