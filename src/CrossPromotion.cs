@@ -327,6 +327,7 @@ public class CrossPromotion : MonoBehaviour
 				}
 				catch
 				{
+					Save("promotion.json", jsonString);
 				}
 				node(JSON.Parse(jsonString));
 			}

@@ -1,5 +1,6 @@
 /*
- * One game in the More Games list: MoreGames fills in its store link and its picture.
+ * One game in the More Games list: MoreGames fills in its store link and its picture; pressing
+ * the cell opens the link.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,4 +9,9 @@ public class GamesCell : MonoBehaviour
 {
 	public string url;
 	public RawImage image;
+
+	public void Open()
+	{
+		Application.OpenURL(url);
+	}
 }

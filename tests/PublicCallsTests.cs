@@ -143,8 +143,9 @@ public class PublicCallsTests
         Assert.Equal(1, text.color.r);                      // only the alpha fades
         var shaken = new GameObject("Shaken");
         runner.StartCoroutine(Actions.DoShake(shaken, 1f, 0.5f, 10f));
-        game.Do("wait 0.3");
-        Assert.NotEqual(Vector3.zero, shaken.transform.localPosition);
+        bool moved = false;                                 // the noise is flat in some cells: look at several frames
+        for (int i = 0; i < 6; i++) { game.Do("wait 0.05"); moved |= shaken.transform.localPosition != Vector3.zero; }
+        Assert.True(moved);
         Time.timeScale = 0;                                 // paused: no progress
         runner.StartCoroutine(Actions.MoveTo(go, Vector3.zero, 0.5f));
         game.Do("wait 1");

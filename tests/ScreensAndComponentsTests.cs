@@ -96,10 +96,11 @@ public class ScreensAndComponentsTests
         Assert.Equal(rest, Camera.main.transform.position);
 
         game.Do("wait 2.5");                               // home again: Revive (a video is ready) and the new best's party
-        float star = T("ReviveStar").eulerAngles.z, fill = Img("ReviveTimerFill").fillAmount, confetti = T("Confetti").position.y;
+        float star = T("ReviveStar").eulerAngles.z, confetti = T("Confetti").position.y;
+        Notification.Notify.OpenPopUp("", "", Notification.TYPE.REVIVAL);   // nothing in the game opens it
         game.Do("wait 1.5");
         Assert.NotEqual(star, T("ReviveStar").eulerAngles.z);   // ZRotation
-        Assert.True(Img("ReviveTimerFill").fillAmount < fill);  // Revival
+        Assert.True(Img("RevivalTimerFill").fillAmount < 1);    // Revival counts while the revival popup shows
         Assert.True(T("Confetti").position.y > confetti);       // MoveUp
         Assert.True(Shown("Burst0"));                           // CelebrationParticleSystem (ParticleEffect ends each burst)
         game.NoErrors();

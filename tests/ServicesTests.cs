@@ -101,6 +101,7 @@ public class ServicesTests
         Assert.False(Open("InterstitialCanvas"));
 
         var game = GameRun.Start(null, first.DataPath);
+        Assert.Contains("com.ralvetro.delta", File.ReadAllText(Path.Combine(first.DataPath, "_MoreGames", "promotion.json")));
         Assert.True(Open("InterstitialCanvas"));
         GameInfo ad = GameRun.Find("DownloadImage").GetComponent<GameInfo>();
         Assert.Equal("com.ralvetro.alpha", ad.bundleId); // lowest interstitialOrder but this game's own and delta's 0
@@ -140,6 +141,8 @@ public class ServicesTests
         Assert.Contains("com.ralvetro.delta", File.ReadAllText(Path.Combine(cache, "games.json")));
         Assert.True(File.Exists(delta));
         Assert.Equal(4, Cells().Length);
+        game.Do("click GamesCell(Clone)");
+        Assert.Contains(Application.OpenedURLs.Single(), Cells());
 
         var old = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         File.SetLastWriteTimeUtc(delta, old);

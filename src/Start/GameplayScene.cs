@@ -114,6 +114,7 @@ public static class GameplayScene
         n.popupImages = images;
         n.UIRateImage = Img("RateImage", images).gameObject;
         n.UIRevivalImage = Img("RevivalImage", images).gameObject;
+        n.UIRevivalImage.AddComponent<Revival>().full = Img("RevivalTimerFill", n.UIRevivalImage);
         n.UISuccessImage = Img("SuccessImage", images).gameObject;
         n.UIQuestImage = Img("QuestImage", images).gameObject;
         n.UIErrorImage = Img("ErrorImage", images).gameObject;
@@ -322,15 +323,13 @@ public static class GameplayScene
         homeScores.highScoreParty = Hide(party);
     }
 
-    /// <summary>Revive (shown after a game over while a video is ready), its video mark, star and timer (Revival).</summary>
+    /// <summary>Revive (shown after a game over while a video is ready), its video mark and star.</summary>
     static void Revive(GameObject home)
     {
         GameObject revive = Press("Revive", home, buttons, "DoRevival").gameObject;
         manager.revivalButton = revive;
         manager.revivalVideo = Hide(Img("ReviveVideo", revive).gameObject);
         Img("ReviveStar", revive).gameObject.AddComponent<ZRotation>();
-        GameObject timer = Ui("ReviveTimer", revive);
-        timer.AddComponent<Revival>().full = Img("ReviveTimerFill", timer);
         Hide(revive);
     }
 
@@ -405,7 +404,9 @@ public static class GameplayScene
         mg.parent = Ui("GamesGrid", more);
         mg.cell = Prefab("GamesCell");
         mg.cell.AddComponent<RectTransform>();
-        mg.cell.AddComponent<GamesCell>().image = mg.cell.AddComponent<RawImage>();
+        GamesCell cell = mg.cell.AddComponent<GamesCell>();
+        cell.image = mg.cell.AddComponent<RawImage>();
+        mg.cell.AddComponent<Button>().onClick.AddPersistentListener(cell, "Open");
         return left;
     }
 
