@@ -147,10 +147,10 @@ using System;
 
 	public static void RotateAgainstObject(GameObject obj, GameObject target) {
 
-		// Uses the sum of the two positions as the look direction and keeps only the z and w
-		// components. Call it every frame, since each call slerps only deltaTime × 8 of the way,
-		// about 0.13 at 60 fps.
-		var rotation = Quaternion.LookRotation(obj.transform.position + target.transform.position, Vector3.forward);
+		// Looks along the line between the two positions and keeps only the z and w components,
+		// which turns the object's up axis toward the target. Call it every frame, since each call
+		// slerps only deltaTime × 8 of the way, about 0.13 at 60 fps.
+		var rotation = Quaternion.LookRotation(obj.transform.position - target.transform.position, Vector3.forward);
 		rotation.x = 0;
 		rotation.y = 0;
 

@@ -224,9 +224,7 @@ public static class Actions
 			yield return null;
 		}
 
-		// Lerp clamps t to 1, so a duration of 1 or more restores the original position exactly. A
-		// shorter duration moves it only part of the way back.
-		g.transform.localPosition = Vector3.Lerp (g.transform.localPosition, originalCamPos, duration);
+		g.transform.localPosition = originalCamPos;
 
 		yield return null;
 	}

@@ -83,6 +83,9 @@ public class AdService : MonoBehaviour
     {
         interstitialAd = new InterstitialAd(GetInterstitialID());
         interstitialAd.LoadAd(new AdRequest.Builder().Build());
+        // the new ad has no close handler yet
+        isInterstitialAdEventSet = false;
+        InitInterstitalAdEvents();
 
         AppLovin.PreloadInterstitial(null);
     }
@@ -92,7 +95,7 @@ public class AdService : MonoBehaviour
         if (!isInterstitialAdEventSet)
         {
             interstitialAd.OnAdClosed += OnInterstitialAdClosed;
-            isInterstitialAdEventSet = false;
+            isInterstitialAdEventSet = true;
         }
     }
 
@@ -106,7 +109,7 @@ public class AdService : MonoBehaviour
         if (!isVideoAdEventSet)
         {
             rewardBasedVideoAd.OnAdRewarded += OnAdRewarded;
-            rewardBasedVideoAd.OnAdClosed += OnAdRewarded;
+            rewardBasedVideoAd.OnAdClosed += OnVideoAdClosed;
 
             AppLovin.SetUnityAdListener(gameObject.name);
 
@@ -152,9 +155,10 @@ public class AdService : MonoBehaviour
         VideoFinished(true);
     }
 
-    private void OnAdRewarded(object sender, EventArgs e)
+    private void OnVideoAdClosed(object sender, EventArgs e)
     {
-        VideoFinished(true);
+        // after OnAdRewarded this does nothing; closed before the reward, the video was skipped
+        VideoFinished(false);
     }
 
     private void VideoFinished(bool isFinished)
@@ -173,17 +177,29 @@ public class AdService : MonoBehaviour
 
     private string GetBannerID()
     {
+#if UNITY_IOS
+        return iOSBannerID;
+#else
         return androidBannerID;
+#endif
     }
 
     private string GetInterstitialID()
     {
+#if UNITY_IOS
+        return iOSInterstitalID;
+#else
         return androidInterstitalID;
+#endif
     }
 
     private string GetVideoID()
     {
+#if UNITY_IOS
+        return iOSVideoID;
+#else
         return androidVideoID;
+#endif
     }
 
     public static void ShowBannerAd()

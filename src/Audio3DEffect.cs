@@ -40,6 +40,7 @@ public class Audio3DEffect : MonoBehaviour
 		if (!seen && sr.isVisible)
 		{
 			seen = true;
+			OnEnable(); // back in view: the volume again, not what the fade-out left
 			SoundManager.Instance.PlaySound(asource);
 		}
 		if (seen && !sr.isVisible)
@@ -49,7 +50,7 @@ public class Audio3DEffect : MonoBehaviour
 			{
 				LeanTween.value(asource.volume, 0f, 1f).setOnUpdate(delegate(float value)
 				{
-					if ((bool)asource)
+					if ((bool)asource && !seen)
 					{
 						asource.volume = value;
 					}

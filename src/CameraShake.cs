@@ -53,8 +53,8 @@ public class CameraShake : MonoBehaviour
 
             shakeDuration -= Time.deltaTime;
             // The decay applies per frame, not per second: an amount of 0.5 with a decay of 0.1
-            // reaches zero after five frames at any frame rate.
-            shakeAmount -= decreaseFactor;
+            // reaches zero after five frames at any frame rate, and stays there.
+            shakeAmount = Mathf.Max(0f, shakeAmount - decreaseFactor);
         }
         else if (canShake)
         {

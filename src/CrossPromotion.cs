@@ -239,7 +239,7 @@ public class CrossPromotion : MonoBehaviour
 
 	private IEnumerator DownloadMoreGames(List<JSONNode> shortedOrderList)
 	{
-		int count = moreGamesList.Count;
+		int count = Mathf.Min(moreGamesList.Count, shortedOrderList.Count);
 		for (int i = 0; i < count; i++)
 		{
 			WWW image = new WWW((string)shortedOrderList[i][(i != 0) ? "thumbnailImageLink" : "featuredImageLink"]);

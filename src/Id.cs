@@ -31,6 +31,10 @@ public class Id
 
     public string GetPlatformBasedId()
     {
+#if UNITY_IOS
+        return iOSId;
+#else
         return androidId;
+#endif
     }
 }

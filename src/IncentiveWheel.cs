@@ -34,6 +34,9 @@ public class IncentiveWheel : MonoBehaviour {
 
 	private int coinToBeGiven;
 
+	// where the spin button's panel rests; spinning moves it down and the insufficient message aside
+	private Vector3 spinPanelPosition;
+
 	void Awake () 
 	{
 		if ( Instance == null )
@@ -45,6 +48,7 @@ public class IncentiveWheel : MonoBehaviour {
 	void Start () 
 	{
 		currentBalance = IStore.GetBalance ( IStoreIDS.VIRTUAL_CURRENCY );
+		spinPanelPosition = spinButton.transform.parent.localPosition;
 		UIBalance.text = currentBalance.ToString ();
 
 		watchAd1.SetActive ( false );
@@ -137,7 +141,7 @@ public class IncentiveWheel : MonoBehaviour {
 
 			PurchaseAnim.Instance.TakeCurrency ( 100 );
 
-			LeanTween.moveLocalY ( spinButton.transform.parent.gameObject, spinButton.transform.parent.transform.localPosition.y - 400f, .2f )
+			LeanTween.moveLocalY ( spinButton.transform.parent.gameObject, spinPanelPosition.y - 400f, .2f )
 				.setOnComplete ( ( object done ) => { });
 		}
 		else 

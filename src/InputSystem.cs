@@ -40,11 +40,6 @@ public sealed class InputSystem : MonoBehaviour
                         yMov = Mathf.MoveTowards(yMov, value, ratio * Time.deltaTime); 
                         return yMov;
                     }
-
-
-                yMov = Mathf.MoveTowards(yMov, 0, ratio * Time.deltaTime);
-                return yMov;
-
             }
             else if (axis == Axis.Hor)
             {
@@ -56,13 +51,17 @@ public sealed class InputSystem : MonoBehaviour
                         xMov = Mathf.MoveTowards(xMov, value, ratio * Time.deltaTime); 
                         return xMov;
                     }
-
-                xMov = Mathf.MoveTowards(xMov, 0, ratio * Time.deltaTime);
-                return xMov;
-
             }
         }
 
-        return 0;
+        // no touch lies inside an axis rect
+        if (touches.Length == 0) return 0;
+        if (axis == Axis.Vert)
+        {
+            yMov = Mathf.MoveTowards(yMov, 0, ratio * Time.deltaTime);
+            return yMov;
+        }
+        xMov = Mathf.MoveTowards(xMov, 0, ratio * Time.deltaTime);
+        return xMov;
     }
 }

@@ -117,6 +117,9 @@ public class Notification : MonoBehaviour
 
 
         CanvasBG.Instance.SetTop();
+        // the quest and time-up pictures show only on their own popups
+        UIQuestImage.SetActive(false);
+        UITimeUp.SetActive(false);
         switch (T)
         {
             case TYPE.SUCCESS:

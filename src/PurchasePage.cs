@@ -50,6 +50,7 @@ public class PurchasePage : MonoBehaviour
     public Color[] strokeColor;
 
     private float dist;
+    private float holderStartX;
 
     private Rigidbody2D last;
 
@@ -68,6 +69,7 @@ public class PurchasePage : MonoBehaviour
         ballList.Clear();
         rb2d = GetComponent<Rigidbody2D>();
         LeanTween.moveLocalY(arrow.transform.GetChild(0).gameObject, 10, 0.3f).setLoopPingPong();
+        holderStartX = purchaseCharHolder.GetComponent<RectTransform>().anchoredPosition.x;
         dist = (purchaseCharHolder.transform.GetChild(1).GetComponent<RectTransform>().anchoredPosition.x -
                 purchaseCharHolder.transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition.x)*purchaseCharHolder.transform.localScale.x;
         StartCoroutine(InitStuffs());
@@ -148,7 +150,7 @@ public class PurchasePage : MonoBehaviour
                 if (itemClone.GetComponent<PlayerInfo>().index == PlayerPrefs.GetInt(PlayerPurchaseManager.CURRENT_CHAR))
                 {
                     var pos = purchaseCharHolder.GetComponent<RectTransform>().anchoredPosition;
-                    pos.x = pos.x - dist * i;
+                    pos.x = holderStartX - dist * i;
                     purchaseCharHolder.GetComponent<RectTransform>().anchoredPosition = pos;
                     purchaseCharHolder.GetComponent<RectSnap>().index = i;
                     itemClone.GetComponent<PlayerInfo>().SetUnlock();

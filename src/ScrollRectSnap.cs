@@ -127,6 +127,7 @@ public class ScrollRectSnap : MonoBehaviour
  
         //Get closest item and asign it to minDistance
         var minDistance = Mathf.Min(distance);
+        var wasSelected = lastSelectedItem;
 
         for (var i = 0; i < items.Length; i++) {
             if (minDistance == distance[i] && isFocus) {
@@ -137,9 +138,9 @@ public class ScrollRectSnap : MonoBehaviour
                         new Vector3(selectedSize, selectedSize, selectedSize), 10f*Time.deltaTime);
                 
                 //Check if we're selecting a new item then send the trigger
-                if (OnSelect != null && lastSelectedItem != items[i]) {
+                if (lastSelectedItem != items[i]) {
                     lastSelectedItem = items[i];
-                    OnSelect(items[i]);
+                    if (OnSelect != null) OnSelect(items[i]);
                 }
             } else {
                 //Scale other item back to normal
@@ -147,8 +148,9 @@ public class ScrollRectSnap : MonoBehaviour
                     Vector3.Lerp(items[i].transform.localScale, new Vector3(1, 1, 1), 10f*Time.deltaTime);
                 
                 //Check if item lost focus then send the trigger
-                if (OnDeselect != null) {
-                    OnDeselect(items[i]);
+                if (items[i] == wasSelected) {
+                    if (lastSelectedItem == wasSelected) lastSelectedItem = null;
+                    if (OnDeselect != null) OnDeselect(items[i]);
                 }
             }
         }

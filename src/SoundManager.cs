@@ -59,6 +59,11 @@ using System;
 		public static bool isSound;
 		public static bool isMusic;
 
+		/// <summary>
+		/// Set by PlayGameplayMusic and cleared by PlayBGSound: the track that CheckSound keeps on.
+		/// </summary>
+		bool isGameplayMusic;
+
 		public const string IS_SOUND = "isSound";
 		const string IS_MUSIC = "isMusic";
 
@@ -82,6 +87,7 @@ using System;
 		}
 
 		public void PlayGameplayMusic() {
+			isGameplayMusic = true;
 			if (bgSound1) {
 				// The menu track fades to silence but keeps playing, so PlayBGSound later raises
 				// its volume without calling Play again.
@@ -93,8 +99,10 @@ using System;
 				});
 			}
 
-			// Gated by the sound-effects flag, not the music flag.
-			PlaySound (gameplayStart);
+			// Music, so gated by the music flag; a playing track is not restarted.
+			if (isMusic && gameplayStart && !gameplayStart.isPlaying) {
+				gameplayStart.Play ();
+			}
 
 			if (gameplayStart) {
 				LeanTween.value (gameplayStart.volume, gameplayBGVol, 1.0f).setOnUpdate ((float value) => {
@@ -115,13 +123,20 @@ using System;
 
 			if (PlayerPrefs.GetInt (IS_MUSIC) == 1) {
 				isMusic = true;
-				// Every call with music on runs PlayBGSound, so toggling sound or music also snaps
-				// the menu volume back and fades out gameplayStart.
-				PlayBGSound ();
+				// Toggling sound or music keeps the track that is on: the gameplay track in a game,
+				// else the menu track.
+				if (isGameplayMusic) {
+					PlayGameplayMusic ();
+				} else {
+					PlayBGSound ();
+				}
 			} else {
 				isMusic = false;
 				if (bgSound1) {
 					bgSound1.Pause ();
+				}
+				if (gameplayStart) {
+					gameplayStart.Pause ();
 				}
 			}
 		}
@@ -154,6 +169,7 @@ using System;
 		}
 
 		public void PlayBGSound() {
+			isGameplayMusic = false;
 			if(bgSound1) {
 				bgSound1.volume = menuBGVol;
 			}
@@ -262,8 +278,8 @@ using System;
 		}
 
 		/// <summary>
-		/// Turning music off pauses the menu track through CheckSound; turning it on starts it
-		/// again through PlayBGSound.
+		/// Turning music off pauses the music through CheckSound; turning it on starts its track
+		/// again, the menu's through PlayBGSound or the gameplay's through PlayGameplayMusic.
 		/// </summary>
 		public bool ToggleMusic(bool isSoundOn) {
 			if (isMusic) {

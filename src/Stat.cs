@@ -134,9 +134,9 @@ public class Stat : MonoBehaviour
 
     public static string GetTimeSpent()
     {
-        if (GetTotalTime().Hours >= 1 && GetTotalTime().Minutes >= 1)
+        if (GetTotalTime().TotalHours >= 1)
         {
-            return GetTotalTime().Hours + "h " + GetTotalTime().Minutes + "m " + GetTotalTime().Seconds + "s";
+            return (int)GetTotalTime().TotalHours + "h " + GetTotalTime().Minutes + "m " + GetTotalTime().Seconds + "s";
         } else if (GetTotalTime().Minutes >= 1 && GetTotalTime().Hours < 1) {
             return GetTotalTime().Minutes + "m " + GetTotalTime().Seconds + "s";
         } else

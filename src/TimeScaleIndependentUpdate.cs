@@ -25,6 +25,7 @@ public class TimeScaleIndependentUpdate : MonoBehaviour
     /// </summary>
     protected virtual void Update () 
     {
+        isTimeFrozen = Mathf.Approximately(Time.timeScale, 0.0f);
         deltaTime = isTimeFrozen ? Time.unscaledDeltaTime : Time.deltaTime;
     }
 

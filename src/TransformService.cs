@@ -146,7 +146,7 @@ public class TransformService : MonoBehaviour
 
     void Shake()
     {
-        float percetage = deltaTime / duration;
+        float percetage = deltaTime;
         float damper = 1.0f - Mathf.Clamp(2.0f * percetage - 1.0f, 0.0f, 1.0f);
         float damp = randomStart + shakingSpeed * percetage;
         float x = Util.Noise.GetNoise(damp, 0, 0) * 2 - 1;

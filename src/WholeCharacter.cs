@@ -100,10 +100,10 @@ public class WholeCharacter : MonoBehaviour {
     }
 
     public void MakeEyeFollow(Transform target) {
-        // Compares the character's local position with the target's world position. The +90 offset
-        // matches the 90-degree rest angle set in Start, and both eyes get the same angle.
-        leftEyeball.GetChild(0).localEulerAngles = new Vector3(0, 0, WholeCharacter.Angle360(this.transform.localPosition, target.position) + 90);
-        rightEyeball.GetChild(0).localEulerAngles = new Vector3(0, 0, WholeCharacter.Angle360(this.transform.localPosition, target.position) + 90);
+        // The direction from the character to the target, counterclockwise from the right. The +90
+        // offset matches the 90-degree rest angle set in Start, and both eyes get the same angle.
+        leftEyeball.GetChild(0).localEulerAngles = new Vector3(0, 0, WholeCharacter.Angle360(Vector2.right, target.position - this.transform.position) + 90);
+        rightEyeball.GetChild(0).localEulerAngles = new Vector3(0, 0, WholeCharacter.Angle360(Vector2.right, target.position - this.transform.position) + 90);
     }
 
     public void JumpFinish() {

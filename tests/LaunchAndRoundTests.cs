@@ -54,6 +54,10 @@ public class LaunchAndRoundTests
         int rubies = IStore.GetBalance("vc");
         game.Do("click Play;wait 1;tap;touch Saw Scorebox;untouch Saw Scorebox;touch Saw Scorebox;untouch Saw Scorebox");
         Assert.False(Manager.Instance.homeItems.activeSelf);
+        Vector3 toSaw = Player.instance.circleObject.position - Player.instance.character.transform.position;   // the eyes follow the saw
+        double look = System.Math.Atan2(toSaw.y, toSaw.x) * 180 / System.Math.PI + 90;
+        double eye = Player.instance.character.leftEyeball.GetChild(0).localEulerAngles.z;
+        Assert.InRange(((eye - look) % 360 + 540) % 360 - 180, -2, 2);
         Assert.Contains("jump0", AudioSource.Played);
         Assert.Equal("2", Text("Score"));
         WaitForStar(game);
@@ -102,6 +106,8 @@ public class LaunchAndRoundTests
         var game = Returning();
         game.Do("click Play;wait 1;click Pause");
         Assert.Equal(Notification.TYPE.PAUSE, Notification.Notify.CURRENT_ACTION);
+        game.Do("wait 0.5");
+        Assert.Equal(1, GameRun.Find("Pause").transform.localScale.x);   // the pressed button grows back while time stands still
         Assert.Equal("Paused", Text("PopupTitle"));
         Assert.Equal(0, Time.timeScale);
         game.Do("click Ok;wait 1;touch Saw Scorebox;untouch Saw Scorebox");

@@ -94,15 +94,19 @@ public class PublicCallsTests
         var cards = Enumerable.Range(0, 3).Select(i => { var g = new GameObject("Card" + i); g.AddComponent<RectTransform>(); return g; }).ToList();
         var snap = ScrollRectSnap.Create(cards, UnityEngine.Object.FindObjectsOfType<Canvas>()[0], Vector3.one);
         var selected = new List<GameObject>();
+        var deselected = new List<GameObject>();
         snap.OnSelect += selected.Add;
+        snap.OnDeselect += deselected.Add;
         game.Do("wait 1");
         Assert.Equal(new[] { 0f, 200f, 400f }, snap.items.Select(i => i.transform.localPosition.x));
         Assert.Equal(new[] { snap.items[0] }, selected);
+        Assert.Empty(deselected);                          // only a lost focus deselects
         Near(2, snap.items[0].transform.localScale.x);
         snap.scrollPanel.anchoredPosition = new Vector2(-330, 0);   // flung past the second card
         game.Do("wait 1");
         Near(-400, snap.scrollPanel.anchoredPosition.x);
         Assert.Equal(snap.items[2], selected.Last());
+        Assert.Equal(new[] { snap.items[0] }, deselected);
         Near(1, snap.items[0].transform.localScale.x); Near(2, snap.items[2].transform.localScale.x);
         game.NoErrors();
     }
@@ -142,7 +146,8 @@ public class PublicCallsTests
         Near(0, text.color.a);
         Assert.Equal(1, text.color.r);                      // only the alpha fades
         var shaken = new GameObject("Shaken");
-        runner.StartCoroutine(Actions.DoShake(shaken, 1f, 0.5f, 10f));
+        shaken.transform.localPosition = new Vector3(2, 0, 0);
+        runner.StartCoroutine(Actions.DoShake(shaken, 0.5f, 0.5f, 10f));   // shorter than a second
         bool moved = false;                                 // the noise is flat in some cells: look at several frames
         for (int i = 0; i < 6; i++) { game.Do("wait 0.05"); moved |= shaken.transform.localPosition != Vector3.zero; }
         Assert.True(moved);
@@ -152,7 +157,7 @@ public class PublicCallsTests
         Assert.Equal(new Vector3(3, 4, 0), go.transform.localPosition);
         Time.timeScale = 1;
         game.Do("wait 1");
-        Assert.Equal((Vector3.zero, Vector3.zero), (go.transform.localPosition, shaken.transform.localPosition));
+        Assert.Equal((Vector3.zero, new Vector3(2, 0, 0)), (go.transform.localPosition, shaken.transform.localPosition));
         game.NoErrors();
     }
 
@@ -179,6 +184,12 @@ public class PublicCallsTests
         Near(1, red.GetComponent<SpriteRenderer>().color.r);
         game.Do("wait 0.2");
         Assert.Equal(Vector3.one * 10, framed.transform.localPosition);
+        GameObject looker = new GameObject("Looker"), seen = new GameObject("Seen");
+        looker.transform.position = new Vector3(1, 0, 0);
+        seen.transform.position = new Vector3(4, 4, 0);
+        for (int i = 0; i < 60; i++) { Action2.RotateAgainstObject(looker, seen); game.Do("wait 0.02"); }
+        Vector3 up = looker.transform.rotation * Vector3.up;   // turned toward the target
+        Near(0.6f, up.x); Near(0.8f, up.y);
         game.NoErrors();
     }
 
@@ -200,10 +211,14 @@ public class PublicCallsTests
         Assert.Equal(new Vector3(3, 4, 0), go.transform.localPosition);
         Assert.Equal(new Color(1, 0, 0, 0.25f), image.color);
         Assert.Null(Manager.Instance.GetComponent<TransformService>());
-        TransformService.Shake(go.transform, 1, 0.5f, 10, ok => done.Add("shake"));
+        TransformService.Shake(go.transform, 2, 1, 1000, ok => done.Add("shake"));
         game.Do("wait 0.5");
         Assert.NotEqual(new Vector3(3, 4, 0), go.transform.localPosition);
-        game.Do("wait 2.5");                                // the shake ends, then it moves back
+        game.Do("wait 1.35");
+        float late = 0;                                     // the last frames of a 2 s shake have faded out
+        for (int i = 0; i < 6; i++) { game.Do("wait 0.02"); late = Mathf.Max(late, go.transform.localPosition.magnitude); }
+        Assert.True(late < 0.3f, "late shake " + late);
+        game.Do("wait 3");                                  // the shake ends, then it moves back
         Assert.Equal("shake", done.Last());
         Assert.Equal(new Vector3(3, 4, 0), go.transform.localPosition);
         Assert.Null(go.GetComponent<TransformService>());

@@ -86,6 +86,12 @@ public class ScreensAndComponentsTests
         PlayerPrefs.SetInt("stat_GamePlayed", 1);          // not the first game, so a new best is celebrated
         game.Do("click Play;wait 1");
         Assert.Contains("SawSound", AudioSource.Played);                                               // Audio3DEffect
+        SpriteRenderer saw = GameRun.Find("Saw").GetComponent<SpriteRenderer>();
+        saw.enabled = false;                               // out of view: its sound fades out
+        game.Do("wait 1.5");
+        saw.enabled = true;                                // back in view: heard again
+        game.Do("wait 0.1");
+        Assert.Equal(Audio3DEffect.volume, saw.GetComponent<Audio3DEffect>().asource.volume);
         Assert.Equal(3100, GameRun.Find("Line").GetComponent<SpriteRenderer>().material.renderQueue);   // SpriteRendererQueue
         game.Do("click Pause");
         Assert.True(Shown("SoundOn") && !Shown("SoundOff") && Shown("MusicOn") && !Shown("MusicOff"));  // PauseButtons
@@ -93,6 +99,9 @@ public class ScreensAndComponentsTests
         var rest = new Vector3(0, 0, -10);
         Assert.NotEqual(rest, Camera.main.transform.position);                                         // CameraShake
         game.Do("wait 0.5");
+        Assert.Equal(rest, Camera.main.transform.position);
+        Camera.main.GetComponent<CameraShake>().ShakeCamera(0.5f, 0.5f, 0.1f);   // faded out after five frames
+        game.Do("wait 0.2");
         Assert.Equal(rest, Camera.main.transform.position);
 
         game.Do("wait 2.5");                               // home again: Revive (a video is ready) and the new best's party
@@ -103,6 +112,9 @@ public class ScreensAndComponentsTests
         Assert.True(Img("RevivalTimerFill").fillAmount < 1);    // Revival counts while the revival popup shows
         Assert.True(T("Confetti").position.y > confetti);       // MoveUp
         Assert.True(Shown("Burst0"));                           // CelebrationParticleSystem (ParticleEffect ends each burst)
+        foreach (var type in new[] { Notification.TYPE.TIME_UP, Notification.TYPE.QUEST_COMPLETE, Notification.TYPE.ERROR })
+            Notification.Notify.OpenPopUp("", "", type);
+        Assert.False(Shown("TimeUpImage") || Shown("QuestImage"));   // each picture only on its own popup
         game.NoErrors();
     }
 }

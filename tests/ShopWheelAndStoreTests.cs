@@ -59,6 +59,10 @@ public class ShopWheelAndStoreTests
         Assert.Equal(1, PlayerPrefs.GetInt("CURRENT_CHAR"));
         Assert.Equal(10, IStore.GetBalance("vc"));
         Assert.False(adUnlock.activeSelf);
+
+        game.Do("click char2;wait 1;click UnlockForAds2");   // the list scrolls to the new character
+        float spacing = ((RectTransform)GameRun.Find("char1").transform).anchoredPosition.x;
+        Assert.Equal(-2 * spacing, ((RectTransform)PurchasePage.Instance.purchaseCharHolder.transform).anchoredPosition.x, 1);
         game.NoErrors();
     }
 
@@ -85,6 +89,7 @@ public class ShopWheelAndStoreTests
         Assert.True(Mathf.Abs(wheel.angularVelocity) > 100);
         game.Do("wait 10;click Okay;wait 1");                    // stopped on part 3 again
         Assert.Equal(200, IStore.GetBalance("vc"));
+        Assert.Equal(-500f, GameRun.Find("SpinPanel").transform.localPosition.y, 1);   // Spin is back in place
         game.NoErrors();
     }
 
@@ -160,6 +165,9 @@ public class ShopWheelAndStoreTests
         Assert.Equal(seconds + "s", Text("TimeSpent"));
         game.Do("click Back;wait 2");
         Assert.Equal("Gameplay", SceneManager.GetActiveScene().name);
+        PlayerPrefs.SetInt("stat_TimeSpent", 25 * 3600);
+        game.Do("click Stats;wait 2");
+        Assert.Equal("25h 0m 0s", Text("TimeSpent"));
         game.NoErrors();
     }
 
