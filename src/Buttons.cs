@@ -59,7 +59,8 @@ public class Buttons : MonoBehaviour {
     /// Invokes every handler subscribed to fbButtonPressed.
     /// </summary>
     public static void FbButtonPressedEvent() {
-        fbButtonPressed();
+        if(fbButtonPressed != null)
+            fbButtonPressed();
     }
 
     public void Back() {

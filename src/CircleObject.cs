@@ -61,7 +61,7 @@ public class CircleObject : MonoBehaviour
 
         lastAngle = circleBody.transform.localEulerAngles.z;
 
-        blade.transform.localEulerAngles=Vector3.Lerp(blade.transform.localEulerAngles,circleBody.transform.localEulerAngles+new Vector3(0,0,180),0.01f);
+        blade.transform.localRotation=Quaternion.Lerp(blade.transform.localRotation,circleBody.transform.localRotation*Quaternion.Euler(0,0,180),0.01f);
 
 
         if(star.GetComponent<BoxCollider2D>().enabled)

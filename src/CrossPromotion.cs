@@ -119,9 +119,16 @@ public class CrossPromotion : MonoBehaviour
 		videoPlayer.source = VideoSource.Url;
 		videoPlayer.url = videoLink;
 		videoPlayer.isLooping = true;
+		bool failed = false;
+		videoPlayer.errorReceived += (source, message) => failed = true;
 		videoPlayer.Prepare();
 		while (!videoPlayer.isPrepared)
 		{
+			if (failed)
+			{
+				Destroy(videoPlayer);
+				yield break;
+			}
 			yield return null;
 		}
 		downloadInterstitialImage.texture = videoPlayer.texture;
@@ -390,6 +397,7 @@ public class CrossPromotion : MonoBehaviour
 			{
 				Instance.videoPlayer.Stop();
 			}
+			isShowingInterstitial = false;
 			Instance.interstitialCanvas.SetActive(value: false);
 		}
 		else

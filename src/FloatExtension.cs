@@ -4,7 +4,7 @@ public static class FloatExtension
 {
 	public static bool IsEqual(this float value1, float value2)
 	{
-		if (Mathf.Abs(value1 - value2) <= Mathf.Epsilon)
+		if (Mathf.Approximately(value1, value2))
 		{
 			return true;
 		}

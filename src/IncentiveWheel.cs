@@ -144,7 +144,7 @@ public class IncentiveWheel : MonoBehaviour {
 			LeanTween.moveLocalY ( spinButton.transform.parent.gameObject, spinPanelPosition.y - 400f, .2f )
 				.setOnComplete ( ( object done ) => { });
 		}
-		else 
+		else if ( IStore.GetBalance ( IStoreIDS.VIRTUAL_CURRENCY ) < 100 )
 		{
 			NotEnoughCurrency ();
 		}
@@ -159,13 +159,13 @@ public class IncentiveWheel : MonoBehaviour {
 
 	IEnumerator ShowInsufficientMessage ()
 	{
-		LeanTween.moveLocalX ( spinButton.transform.parent.gameObject, spinButton.transform.parent.transform.localPosition.x + 850f, .3f )
+		LeanTween.moveLocalX ( spinButton.transform.parent.gameObject, spinPanelPosition.x + 850f, .3f )
 					.setOnComplete ( ( object done ) => { });
 
 		LeanTween.moveLocalX ( insufficientMessage.transform.gameObject, 0f, .3f )
 					.setOnComplete ( ( object done ) => { });
 		yield return new WaitForSeconds ( 2f );
-		LeanTween.moveLocalX ( spinButton.transform.parent.gameObject, spinButton.transform.parent.transform.localPosition.x - 850f, .3f )
+		LeanTween.moveLocalX ( spinButton.transform.parent.gameObject, spinPanelPosition.x, .3f )
 					.setOnComplete ( ( object done ) => { });
 		LeanTween.moveLocalX ( insufficientMessage.transform.gameObject, -800f, .3f )
 					.setOnComplete ( ( object done ) => { });

@@ -61,6 +61,7 @@ public class NewUpdate : MonoBehaviour
 
     public void HideNotification()
     {
+        if (!isNotificationPopUpOpen) return; // already closing: the coins are given once
         ClosePopUpBox();
         GlobalData.newUpdatePending = false;
         isNotificationPopUpOpen = false;

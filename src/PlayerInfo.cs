@@ -60,7 +60,8 @@ public class PlayerInfo : MonoBehaviour {
 
     public static void NotEnoughMoneyEvent()
     {
-        onNotEnoughMoney();
+        if (onNotEnoughMoney != null)
+            onNotEnoughMoney();
     }
 
     public void UnlockForAds()
@@ -88,7 +89,7 @@ public class PlayerInfo : MonoBehaviour {
 
         DeselectAll();
         bg.sprite = selectedSprite;
-        bg.transform.localScale = deselectScale;
+        bg.transform.localScale = selectedScale;
         SetCurrentItems();
         itemImage.GetComponent<Image>().color = new Color(1, 1, 1, 1);
         Notify.OpenPopUp(Localize.Instance.GetTextValue(Localize.GetMemberName(() => Messages.congratulation)), Localize.Instance.GetTextValue(Localize.GetMemberName(() => Messages.successfully_purchased)), TYPE.SUCCESS);

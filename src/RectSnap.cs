@@ -58,8 +58,8 @@ public class RectSnap : MonoBehaviour
             {
                 index = (int)((Mathf.Abs(initPos - panel.anchoredPosition.x) + itemDistance * 0.5f) / itemDistance);
                 currentIndex = index;
-                LerpToItem(initPos - (index * itemDistance));
             }
+            LerpToItem(initPos - (index * itemDistance));
         }
 
         lastPos = panel.anchoredPosition.x;

@@ -74,6 +74,7 @@ public class ScrollRectSnap : MonoBehaviour
 
         var rect = rtiph.rect;
         rect.Set(0f, 0f, 0f, 0f);
+        rtiph.sizeDelta = new Vector2(rect.width, rect.height);
  
         var rts = scPanel.AddComponent<RectTransform>();
         rts.anchorMax = new Vector2(0.5f, 0.5f);
@@ -81,6 +82,7 @@ public class ScrollRectSnap : MonoBehaviour
             
         var rect1 = rts.rect; 
         rect1.Set(0f, 0f, 100f, 100f);
+        rts.sizeDelta = new Vector2(rect1.width, rect1.height);
  
         var scrollRect = itemHolder.AddComponent<ScrollRect>();
         scrollRect.content = rts;

@@ -204,5 +204,6 @@ using System.Collections.Generic;
 			tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
 			tex.Apply();
 			Services.API.ShareAPI.ShareImage (title, message, tex);
+			Destroy (tex);
 		}
 	}

@@ -30,10 +30,10 @@ public class ZoomInOut : MonoBehaviour {
 
         copy.SetActive(true);
         // The original is parked at (-1000, -1000) while the clone plays a pop to 1 followed by a
-        // 0.3 s shrink to 0.01.
+        // 0.3 s shrink to 0.01, after which the clone is destroyed.
         transform.position = new Vector3(-1000, -1000, 1);
         LeanTween.scale(copy, new Vector3(1, 1, 1), .1f).setEase(LeanTweenType.easeInOutSine);
-        LeanTween.scale(copy, new Vector3(.01f, .01f, 1), .3f).setDelay(.15f);
+        LeanTween.scale(copy, new Vector3(.01f, .01f, 1), .3f).setDelay(.15f).setOnComplete((object done) => Destroy(copy));
 
     }
     public void MakeSmall(Vector3 pos) {

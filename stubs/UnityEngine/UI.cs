@@ -172,6 +172,8 @@ namespace UnityEngine.Video
         public bool isLooping { get; set; }
         public bool isPrepared { get; private set; }
         public Texture texture { get; private set; }
+        public delegate void ErrorEventHandler(VideoPlayer source, string message);
+        public event ErrorEventHandler errorReceived;
         /// <summary>Fetches the video through WWW; its frame is a blank texture (nothing is decoded).</summary>
         public void Prepare()
         {
@@ -179,6 +181,7 @@ namespace UnityEngine.Video
             texture = new Texture2D(4, 4);
             isPrepared = www.error == null;
             if (!isPrepared) Debug.LogError("VideoPlayer cannot play url " + url + ": " + www.error);
+            if (!isPrepared && errorReceived != null) errorReceived(this, www.error);
         }
         public void Play() { if (!isPrepared) Prepare(); }
         public void Stop() { }
