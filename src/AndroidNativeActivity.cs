@@ -57,9 +57,9 @@ public class AndroidNativeActivity : MonoBehaviour
     /// "android.permission.WRITE_EXTERNAL_STORAGE"; the enum names must match Android's constant
     /// names exactly.
     /// </summary>
-    public static string GetPermissionString(AndroidPermission permittion)
+    public static string GetPermissionString(AndroidPermission permission)
     {
-        return "android.permission." + permittion;
+        return "android.permission." + permission;
     }
 
     /// <summary>

@@ -314,12 +314,12 @@ public class Buttons : MonoBehaviour {
         AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaObject pm = currentActivity.Call<AndroidJavaObject>("getPackageManager");
-        AndroidJavaObject launchIntent = pm.Call<AndroidJavaObject>("getInstalledPackages", 0);
+        AndroidJavaObject installedPackages = pm.Call<AndroidJavaObject>("getInstalledPackages", 0);
 
-        int num = launchIntent.Call<int>("size");
-        for (int i = 0; i < num; i++) {
-            AndroidJavaObject launchIntent2 = launchIntent.Call<AndroidJavaObject>("get", i);
-            string tempPackageName = launchIntent2.Get<string>("packageName");
+        int packageCount = installedPackages.Call<int>("size");
+        for (int i = 0; i < packageCount; i++) {
+            AndroidJavaObject packageInfo = installedPackages.Call<AndroidJavaObject>("get", i);
+            string tempPackageName = packageInfo.Get<string>("packageName");
             if (tempPackageName.CompareTo(package) == 0) {
                 return true;
             }

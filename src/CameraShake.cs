@@ -65,12 +65,11 @@ public class CameraShake : MonoBehaviour
         }
     }
 
-    public void ShakeCamera(float amount, float delay, float decay)
+    public void ShakeCamera(float amount, float duration, float decay)
     {
         canShake = true;
         originalPos = camTransform.localPosition;
-        // The delay argument is the length of the shake in seconds.
-        shakeDuration = delay;
+        shakeDuration = duration;
         shakeAmount = amount;
         decreaseFactor = decay;
     }

@@ -33,13 +33,13 @@ public class CelebrationParticleSystem : MonoBehaviour {
 
 		if(isDisable){
 			// Stays true only when no pooled system is still active.
-			bool isParticleAlive = true;
+			bool noParticleActive = true;
 			for(int i=0;i<particleSystems.Length;i++){
 				if(particleSystems[i].gameObject.activeSelf){
-					isParticleAlive=false;
+					noParticleActive=false;
 				}
 			}
-			if(isParticleAlive){
+			if(noParticleActive){
 				gameObject.SetActive(false);
 			}
 		}

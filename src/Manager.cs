@@ -273,7 +273,7 @@ public class Manager : MonoBehaviour {
 		GameOverEvent ();
 	}
 
-	void OnCurrencyBalanceChanged(VirtualCurrency vc, int amount, int am) {
+	void OnCurrencyBalanceChanged(VirtualCurrency vc, int balance, int amountAdded) {
 		if (ScoreManager.Instance.UIRubyScore != null) {
 			ScoreManager.Instance.UIRubyScore.text = IStore.GetBalance ("vc").ToString ();
 		}

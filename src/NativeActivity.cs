@@ -32,8 +32,8 @@ public class NativeActivity : MonoBehaviour {
 		jc.CallStatic("requestPermission", GetPermissionString(permission));
 	}
 	
-	public static string GetPermissionString(AndroidPermission permittion) {
-		return "android.permission." + permittion.ToString ();
+	public static string GetPermissionString(AndroidPermission permission) {
+		return "android.permission." + permission.ToString ();
 	}
 
 	void _OnPermissionGranted(string permission) {

@@ -51,8 +51,8 @@ public class PlatformsManager : MonoBehaviour
 
             temp.transform.eulerAngles = new Vector3(90,0,(Random.Range(0,20)>=10?-1:1)*0.8f*angle);
 
-			int ng = temp.transform.rotation.z > platformsHolder.transform.GetChild (index - 1).rotation.z ? 1 : -1;
-			temp.GetComponent <Platform> ().angularSpeed = Random.Range (20f, 35f) * ng;
+			int direction = temp.transform.rotation.z > platformsHolder.transform.GetChild (index - 1).rotation.z ? 1 : -1;
+			temp.GetComponent <Platform> ().angularSpeed = Random.Range (20f, 35f) * direction;
 		}
 		yield return new WaitForSeconds (2.5f);
 

@@ -109,7 +109,7 @@ public class PlayerPurchaseManager : MonoBehaviour
         Soomla.Store.StoreEvents.OnCurrencyBalanceChanged -= OnCurrencyBalanceChanged;
     }
 
-    void OnCurrencyBalanceChanged(Soomla.Store.VirtualCurrency vc, int amount, int am)
+    void OnCurrencyBalanceChanged(Soomla.Store.VirtualCurrency vc, int balance, int amountAdded)
     {
         if (BonusCurrency.Instance)
         {

@@ -281,7 +281,7 @@ using System;
 		/// Turning music off pauses the music through CheckSound; turning it on starts its track
 		/// again, the menu's through PlayBGSound or the gameplay's through PlayGameplayMusic.
 		/// </summary>
-		public bool ToggleMusic(bool isSoundOn) {
+		public bool ToggleMusic(bool isMusicOn) {
 			if (isMusic) {
 				isMusic = false;
 				PlayerPrefs.SetInt (IS_MUSIC, 0);

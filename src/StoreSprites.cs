@@ -55,8 +55,8 @@ public class StoreSprites : MonoBehaviour {
     public MyAnimation[] animations;
     public ColorList[] colorList;
 
-    int jIndex = 0;
-    int cIndex = 0;
+    int hammerIndex = 0;
+    int charIndex = 0;
 
     void Start () {
         if (Instance == null)
@@ -102,14 +102,14 @@ public class StoreSprites : MonoBehaviour {
 
     public void ChangeHammer(int index)
     {
-        jIndex = index;
-        jIndex %= 13;
+        hammerIndex = index;
+        hammerIndex %= 13;
     }
 
     public void ChangeChar(int index)
     {
-        cIndex = index;
+        charIndex = index;
 
-        cIndex %= 13;
+        charIndex %= 13;
     }
 }

@@ -14,7 +14,7 @@ public class TransformService : MonoBehaviour
     Image image;
     Text text;
     float alpha = 0f;
-    private float duration = 2f, randomStart, magnitude, shakingSpeed, deltaTime;
+    private float duration = 2f, randomStart, magnitude, shakingSpeed, progress;
     Action<bool> isDone;
     TRANSFORMS CURRENT_TRANSFORM;
 
@@ -32,14 +32,14 @@ public class TransformService : MonoBehaviour
 
     void Update()
     {
-        if (deltaTime <= 1f)
+        if (progress <= 1f)
         {
-            deltaTime += Time.deltaTime / duration;
+            progress += Time.deltaTime / duration;
             Run();
         }
         else
         {
-            deltaTime = 0;
+            progress = 0;
             if (isDone != null)
             {
                 isDone(true);
@@ -84,16 +84,16 @@ public class TransformService : MonoBehaviour
 
     void Move()
     {
-        t.localPosition = Vector3.Lerp(startPosition, targetPosition, deltaTime);
+        t.localPosition = Vector3.Lerp(startPosition, targetPosition, progress);
     }
     void MoveRect()
     {
-        rt.localPosition = Vector3.Lerp(startPosition, targetPosition, deltaTime);
+        rt.localPosition = Vector3.Lerp(startPosition, targetPosition, progress);
     }
 
     void Rotate()
     {
-        t.localRotation = Quaternion.Slerp(startRotation, targetRotation, deltaTime);
+        t.localRotation = Quaternion.Slerp(startRotation, targetRotation, progress);
     }
 
     void Fade()
@@ -101,60 +101,60 @@ public class TransformService : MonoBehaviour
         if (spriteRenderer != null)
         {
             spriteRenderer.color = new Color(startColor.r, startColor.g, startColor.b
-               , Mathf.Lerp(startColor.a, alpha, deltaTime));
+               , Mathf.Lerp(startColor.a, alpha, progress));
         }
         else if (_particleSystem != null)
         {
             _particleSystem.startColor = new Color(startColor.r, startColor.g, startColor.b
-               , Mathf.Lerp(startColor.a, alpha, deltaTime));
+               , Mathf.Lerp(startColor.a, alpha, progress));
         }
         else if (text != null)
         {
             text.color = new Color(startColor.r, startColor.g, startColor.b
-               , Mathf.Lerp(startColor.a, alpha, deltaTime));
+               , Mathf.Lerp(startColor.a, alpha, progress));
         }
         else if (image != null)
         {
             image.color = new Color(startColor.r, startColor.g, startColor.b
-               , Mathf.Lerp(startColor.a, alpha, deltaTime));
+               , Mathf.Lerp(startColor.a, alpha, progress));
         }
     }
     void Zoom()
     {
-        t.localScale = Vector3.Lerp(startLocalScale, targetLocalScale, deltaTime);
+        t.localScale = Vector3.Lerp(startLocalScale, targetLocalScale, progress);
     }
 
     void ChangeColor()
     {
         if (spriteRenderer != null)
         {
-            spriteRenderer.color = Color.Lerp(startColor, targetColor, deltaTime);
+            spriteRenderer.color = Color.Lerp(startColor, targetColor, progress);
         }
         else if (_particleSystem != null)
         {
-            _particleSystem.startColor = Color.Lerp(startColor, targetColor, deltaTime);
+            _particleSystem.startColor = Color.Lerp(startColor, targetColor, progress);
         }
         else if (text != null)
         {
-            text.color = Color.Lerp(startColor, targetColor, deltaTime);
+            text.color = Color.Lerp(startColor, targetColor, progress);
         }
         else if (image != null)
         {
-            image.color = Color.Lerp(startColor, targetColor, deltaTime);
+            image.color = Color.Lerp(startColor, targetColor, progress);
         }
     }
 
     void Shake()
     {
-        float percetage = deltaTime;
-        float damper = 1.0f - Mathf.Clamp(2.0f * percetage - 1.0f, 0.0f, 1.0f);
-        float damp = randomStart + shakingSpeed * percetage;
-        float x = Util.Noise.GetNoise(damp, 0, 0) * 2 - 1;
-        float y = Util.Noise.GetNoise(0, damp, 0) * 2 - 1;
+        float percentage = progress;
+        float damper = 1.0f - Mathf.Clamp(2.0f * percentage - 1.0f, 0.0f, 1.0f);
+        float noisePosition = randomStart + shakingSpeed * percentage;
+        float x = Util.Noise.GetNoise(noisePosition, 0, 0) * 2 - 1;
+        float y = Util.Noise.GetNoise(0, noisePosition, 0) * 2 - 1;
         x *= magnitude * damper;
         y *= magnitude * damper;
 
-        t.localPosition = Vector3.Lerp(t.localPosition, new Vector3(x, y, originalPosition.z), deltaTime);
+        t.localPosition = Vector3.Lerp(t.localPosition, new Vector3(x, y, originalPosition.z), progress);
     }
 
     public static void Move(Transform t, Vector3 position, float duration

@@ -19,9 +19,9 @@ public class TreeAnime : MonoBehaviour
 
     void SetRandDir(GameObject go)
     {
-        int lol = UnityEngine.Random.Range(0, 10) >= 5 ? -1 : 1;
+        int direction = UnityEngine.Random.Range(0, 10) >= 5 ? -1 : 1;
         LeanTween.rotateAroundLocal(go, Vector3.forward,
-         UnityEngine.Random.Range(8, 12) * lol, UnityEngine.Random.Range(2f, 3f)).setLoopPingPong().setEaseInOutSine(); ;
+         UnityEngine.Random.Range(8, 12) * direction, UnityEngine.Random.Range(2f, 3f)).setLoopPingPong().setEaseInOutSine(); ;
     }
 
     public void EnableTree()

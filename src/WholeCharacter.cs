@@ -53,7 +53,7 @@ public class WholeCharacter : MonoBehaviour {
         LeanTween.scaleX(playerSprite.gameObject, 1.1f, .8f).setDelay(Random.Range(.3f, .8f)).setLoopPingPong();
     }
     void EyeBlip() {
-        float i = 0;
+        float extraDelay = 0;
         // Random.Range(0, 10) returns an int from 0 to 9, so this is a 20% chance, and only
         // outside gameplay. The long blink squeezes the eyes to 0.03, restarts the tears by
         // switching them off and on, and flaps the mouth between 1.8 and 1.3 before settling at 1
@@ -62,9 +62,9 @@ public class WholeCharacter : MonoBehaviour {
             LeanTween.scaleY(leftEyeball.gameObject, .03f, .1f);
             LeanTween.scaleY(rightEyeball.gameObject, .03f, .1f);
 
-            // Setting i to 1 delays reopening the eyes to 1.06 s and the next blink by an extra
-            // second. A plain blink squints to 0.1 and reopens at 0.06 s.
-            i = 1;
+            // Setting extraDelay to 1 delays reopening the eyes to 1.06 s and the next blink by an
+            // extra second. A plain blink squints to 0.1 and reopens at 0.06 s.
+            extraDelay = 1;
             lefteyeTear.SetActive(false);
             lefteyeTear.SetActive(true);
             rightEyeTear.SetActive(false);
@@ -80,10 +80,10 @@ public class WholeCharacter : MonoBehaviour {
             LeanTween.scaleY(leftEyeball.gameObject, .1f, .06f);
             LeanTween.scaleY(rightEyeball.gameObject, .1f, .06f);
         }
-        LeanTween.scaleY(rightEyeball.gameObject, 1, .06f).setDelay(.06f + i);
-        LeanTween.scaleY(leftEyeball.gameObject, 1, .06f).setDelay(.06f + i);
+        LeanTween.scaleY(rightEyeball.gameObject, 1, .06f).setDelay(.06f + extraDelay);
+        LeanTween.scaleY(leftEyeball.gameObject, 1, .06f).setDelay(.06f + extraDelay);
 
-        Invoke("EyeBlip", Random.Range(1.2f, 2.8f) + i);
+        Invoke("EyeBlip", Random.Range(1.2f, 2.8f) + extraDelay);
     }
     /// <summary>
     /// Returns the counterclockwise angle from v1 to v2 in [0, 360), using the sign of the cross
@@ -94,9 +94,9 @@ public class WholeCharacter : MonoBehaviour {
     public static float Angle360(Vector2 p1, Vector2 p2, Vector2 o = new Vector2()) {
         var v1 = (o == new Vector2()) ? (p1).normalized : (p1 - o).normalized;
         var v2 = (p2 - o).normalized;
-        var cross = Vector2.Angle(v1, v2);
+        var angle = Vector2.Angle(v1, v2);
         var sign = Mathf.Sign(Vector3.Cross(v1, v2).z);
-        return (sign < 0) ? (360 - cross) % 360 : cross;
+        return (sign < 0) ? (360 - angle) % 360 : angle;
     }
 
     public void MakeEyeFollow(Transform target) {

@@ -10,10 +10,10 @@ namespace Services.API
             var bytes = texture.EncodeToPNG();
             string texDataString = Convert.ToBase64String(bytes);
 
-            var ss = new AndroidJavaClass("ralvetro.com.nativeshare.NativeShare");
-            using (ss)
+            var nativeShare = new AndroidJavaClass("ralvetro.com.nativeshare.NativeShare");
+            using (nativeShare)
             {
-                ss.CallStatic("shareImage", new string[] { title, message, texDataString });
+                nativeShare.CallStatic("shareImage", new string[] { title, message, texDataString });
             }
         }
     }
