@@ -73,8 +73,7 @@ public static class Actions
 
 	static IEnumerator FadeTo(Text text, float aValue, float duration)
 	{
-		Color v = text.color;
-		float alpha = v.a;
+		float alpha = text.color.a;
 		// The current RGB is reread each frame, so only the alpha is animated.
 		for (float t = 0f; t < 1f; t += Time.deltaTime / duration) 
 		{
@@ -85,8 +84,7 @@ public static class Actions
 
 	public static IEnumerator FadeTo(Image image, float aValue, float duration)
 	{
-		Color v = image.color;
-		float alpha = v.a;
+		float alpha = image.color.a;
 		// This loop runs while t <= 1, unlike the other fades, and the method is public so a
 		// caller can yield it directly.
 		for (float t = 0f; t <= 1f; t += Time.deltaTime / duration) 

@@ -13,11 +13,11 @@ public class Audio3DEffect : MonoBehaviour
 	private void Start()
 	{
 		sr = GetComponent<SpriteRenderer>();
-		if (PlayerPrefs.GetInt("isSound") == 1 && (bool)asource)
+		if (PlayerPrefs.GetInt("isSound") == 1 && asource)
 		{
 			asource.volume = volume;
 		}
-		if (PlayerPrefs.GetInt("isSound") != 1 && (bool)asource)
+		if (PlayerPrefs.GetInt("isSound") != 1 && asource)
 		{
 			asource.volume = 0f;
 		}
@@ -25,11 +25,11 @@ public class Audio3DEffect : MonoBehaviour
 
 	private void OnEnable()
 	{
-		if (PlayerPrefs.GetInt("isSound") == 1 && (bool)asource)
+		if (PlayerPrefs.GetInt("isSound") == 1 && asource)
 		{
 			asource.volume = volume;
 		}
-		if (PlayerPrefs.GetInt("isSound") != 1 && (bool)asource)
+		if (PlayerPrefs.GetInt("isSound") != 1 && asource)
 		{
 			asource.volume = 0f;
 		}
@@ -46,11 +46,11 @@ public class Audio3DEffect : MonoBehaviour
 		if (seen && !sr.isVisible)
 		{
 			seen = false;
-			if ((bool)asource)
+			if (asource)
 			{
 				LeanTween.value(asource.volume, 0f, 1f).setOnUpdate(delegate(float value)
 				{
-					if ((bool)asource && !seen)
+					if (asource && !seen)
 					{
 						asource.volume = value;
 					}

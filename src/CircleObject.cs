@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using U = UnityEngine.SceneManagement.SceneManager;
 
 public class CircleObject : MonoBehaviour 
 {

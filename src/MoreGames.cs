@@ -32,7 +32,7 @@ public class MoreGames : MonoBehaviour
 	}
 
 	void CreateItem(string url, string imageName) {
-		GameObject childItem = Instantiate(cell) as GameObject;
+		GameObject childItem = Instantiate(cell);
 		childItem.transform.SetParent(parent.transform);
 		childItem.transform.localPosition = Vector3.zero;
 		childItem.transform.localScale = new Vector3(1.4f, 1.4f, 1f);

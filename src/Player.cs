@@ -1,5 +1,4 @@
 using UnityEngine;
-using U = UnityEngine.SceneManagement.SceneManager;
 
 public class Player : MonoBehaviour 
 {

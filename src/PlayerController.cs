@@ -1,5 +1,5 @@
 using UnityEngine;
-using U = UnityEngine.SceneManagement.SceneManager;
+using UnityEngine.SceneManagement;
 public class PlayerController : MonoBehaviour 
 {
     public GameObject playerObj;
@@ -11,7 +11,7 @@ public class PlayerController : MonoBehaviour
 
     public void Restart()
     {
-        U.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 	
 	// Update is called once per frame
