@@ -43,7 +43,7 @@ public class CrossPromotion : MonoBehaviour
 
 	private const string INTERSTITIAL_ORDER = "IntOrder";
 
-	private const string INTERSTITIA_COUNT = "CpIntCount";
+	private const string INTERSTITIAL_COUNT = "CpIntCount";
 
 	private static bool isShowingMoreGames;
 
@@ -139,15 +139,15 @@ public class CrossPromotion : MonoBehaviour
 
 	private bool IsToShowInterstitialAd()
 	{
-		int count = PlayerPrefs.GetInt("CpIntCount");
+		int count = PlayerPrefs.GetInt(INTERSTITIAL_COUNT);
 		count++;
 		if (count > 2)
 		{
 			count = 0;
-			PlayerPrefs.SetInt("CpIntCount", count);
+			PlayerPrefs.SetInt(INTERSTITIAL_COUNT, count);
 			return true;
 		}
-		PlayerPrefs.SetInt("CpIntCount", count);
+		PlayerPrefs.SetInt(INTERSTITIAL_COUNT, count);
 		return false;
 	}
 
@@ -177,19 +177,18 @@ public class CrossPromotion : MonoBehaviour
 			{
 				List<JSONNode> list = PerformInsertionSort(node, "interstitialOrder");
 				int count = list.Count;
-				int order = GetCurrentOrder("IntOrder");
+				int order = GetCurrentOrder(INTERSTITIAL_ORDER);
 				if (order >= count)
 				{
 					order = 0;
 				}
 				for (int i = order; i < count; i++)
 				{
-					string gameBuildId = (string)list[i]["buildId"];
-					string gameUrlScheme = (string)list[i]["urlScheme"];
-					_ = (string)list[i]["interstitialOrder"];
-					string imageLink = (string)list[i]["interstitialImageLink"];
-					string videoLink = (string)list[i]["videoImageLink"];
-					string isToPlayVideo = (string)list[i]["isToPlayVideoAd"];
+					string gameBuildId = list[i]["buildId"];
+					string gameUrlScheme = list[i]["urlScheme"];
+					string imageLink = list[i]["interstitialImageLink"];
+					string videoLink = list[i]["videoImageLink"];
+					string isToPlayVideo = list[i]["isToPlayVideoAd"];
 					if (!IsAlreadyInstalled(gameBuildId, gameUrlScheme))
 					{
 						downloadInterstitialImage.gameObject.GetComponent<GameInfo>().appUrl = GetUrl(list[i]);
@@ -207,7 +206,7 @@ public class CrossPromotion : MonoBehaviour
 					}
 				}
 				order++;
-				SetCurrentOrder("IntOrder", order);
+				SetCurrentOrder(INTERSTITIAL_ORDER, order);
 			}
 		}));
 	}
@@ -249,7 +248,7 @@ public class CrossPromotion : MonoBehaviour
 		int count = Mathf.Min(moreGamesList.Count, shortedOrderList.Count);
 		for (int i = 0; i < count; i++)
 		{
-			WWW image = new WWW((string)shortedOrderList[i][(i != 0) ? "thumbnailImageLink" : "featuredImageLink"]);
+			WWW image = new WWW(shortedOrderList[i][(i != 0) ? "thumbnailImageLink" : "featuredImageLink"]);
 			image.threadPriority = ThreadPriority.Low;
 			yield return image;
 			if (image.error != null)
@@ -258,9 +257,9 @@ public class CrossPromotion : MonoBehaviour
 			}
 			MoreGames moreGames = new MoreGames();
 			moreGames.creativeTexutes = image.texture;
-			moreGames.iOSLink = (string)shortedOrderList[i]["iosUrl"];
-			moreGames.androidLink = (string)shortedOrderList[i]["androidUrl"];
-			moreGames.bundleId = (string)shortedOrderList[i]["buildId"];
+			moreGames.iOSLink = shortedOrderList[i]["iosUrl"];
+			moreGames.androidLink = shortedOrderList[i]["androidUrl"];
+			moreGames.bundleId = shortedOrderList[i]["buildId"];
 			moreGamesList[i] = moreGames;
 		}
 	}
@@ -313,7 +312,7 @@ public class CrossPromotion : MonoBehaviour
 		return list;
 	}
 
-	private IEnumerator GetJSONFromServer(Action<JSONNode> node)
+	private IEnumerator GetJSONFromServer(Action<JSONNode> callback)
 	{
 		if (jsonString == string.Empty)
 		{
@@ -328,7 +327,7 @@ public class CrossPromotion : MonoBehaviour
 					string savedJson = GetJSONStringFromResources();
 					if (savedJson != string.Empty && savedJson != null && string.Compare(jsonString, savedJson) != 0)
 					{
-						SetCurrentOrder("IntOrder", 0);
+						SetCurrentOrder(INTERSTITIAL_ORDER, 0);
 						Save("promotion.json", jsonString);
 					}
 				}
@@ -336,16 +335,16 @@ public class CrossPromotion : MonoBehaviour
 				{
 					Save("promotion.json", jsonString);
 				}
-				node(JSON.Parse(jsonString));
+				callback(JSON.Parse(jsonString));
 			}
 			else
 			{
-				node(null);
+				callback(null);
 			}
 		}
 		else
 		{
-			node(JSON.Parse(jsonString));
+			callback(JSON.Parse(jsonString));
 		}
 		yield return null;
 	}
@@ -362,7 +361,7 @@ public class CrossPromotion : MonoBehaviour
 
 	private int GetNextInterstitialOrder(int length)
 	{
-		int order = PlayerPrefs.GetInt("IntOrder");
+		int order = PlayerPrefs.GetInt(INTERSTITIAL_ORDER);
 		return (order != 0 && order < length) ? (order + 1) : 1;
 	}
 
@@ -414,15 +413,15 @@ public class CrossPromotion : MonoBehaviour
 	private void ResetInterstitialCanvas()
 	{
 		interstitialCanvas.SetActive(value: false);
-		Color color = bgInterstitialImage.color;
-		Color color2 = downloadInterstitialImage.color;
-		Color color3 = closeInterstitialButton.color;
-		color.a = 0f;
-		color2.a = 0f;
-		color3.a = 0f;
-		bgInterstitialImage.color = color;
-		downloadInterstitialImage.color = color2;
-		closeInterstitialButton.color = color3;
+		Color bgColor = bgInterstitialImage.color;
+		Color downloadImageColor = downloadInterstitialImage.color;
+		Color closeButtonColor = closeInterstitialButton.color;
+		bgColor.a = 0f;
+		downloadImageColor.a = 0f;
+		closeButtonColor.a = 0f;
+		bgInterstitialImage.color = bgColor;
+		downloadInterstitialImage.color = downloadImageColor;
+		closeInterstitialButton.color = closeButtonColor;
 	}
 
 	private IEnumerator ClosingMoreGames()
@@ -509,13 +508,11 @@ public class CrossPromotion : MonoBehaviour
 
 	private string GetUrl(JSONNode node)
 	{
-		return (string)node["androidUrl"];
+		return node["androidUrl"];
 	}
 
 	public void OpenCyravanStorePage()
 	{
-		string url = string.Empty;
-		url = "https://play.google.com/store/apps/dev?id=DEVELOPER_ID";
-		Application.OpenURL(url);
+		Application.OpenURL("https://play.google.com/store/apps/dev?id=DEVELOPER_ID");
 	}
 }
