@@ -28,16 +28,15 @@ public class BGScroll : MonoBehaviour {
 			return;
 		// The step is a fixed amount per frame, not scaled by time, and it stops while the game is
 		// paused.
-		Vector2 moveHor= rect.offsetMin;
-		moveHor.y-=offset;
-		rect.offsetMin=moveHor; 
-		Vector2 checkHor = rect.offsetMin;
+		Vector2 offsetMin= rect.offsetMin;
+		offsetMin.y-=offset;
+		rect.offsetMin=offsetMin; 
 		// The span is imageHeight*4*100/pixelsPerUnit: 512 px at 100 ppu gives 2048, so with
 		// offset 3 it wraps once below -2051 by adding 2048.
-		if(checkHor.y< -imageHeight*4*100/GetComponent<Image>().sprite.pixelsPerUnit - offset)
+		if(rect.offsetMin.y< -imageHeight*4*100/GetComponent<Image>().sprite.pixelsPerUnit - offset)
 		{
-			moveHor.y = rect.offsetMin.y + imageHeight*4*100/GetComponent<Image>().sprite.pixelsPerUnit;
-			rect.offsetMin = moveHor;
+			offsetMin.y = rect.offsetMin.y + imageHeight*4*100/GetComponent<Image>().sprite.pixelsPerUnit;
+			rect.offsetMin = offsetMin;
 		}
 	}
 }

@@ -88,7 +88,7 @@ public class Notification : MonoBehaviour
     public void Start()
     {
         canvas.SetActive(false);
-        UIParentPopUp.transform.localScale = new Vector3(0, 0, 1.0f);
+        UIParentPopUp.transform.localScale = PV.VECTOR_0;
 
         popupImages.transform.localPosition = new Vector3(0, 60f, 0);
         LeanTween.moveLocalY(popupImages, 53f, 1.3f).setEaseInOutSine().setLoopPingPong();
@@ -325,7 +325,7 @@ public class Notification : MonoBehaviour
                     UIPAUSEImage.SetActive(true);
                     UIFacebook.SetActive(false);
                     UIPAUSEImage.transform.localScale = PV.VECTOR_1;
-                    ShowingPopUP();
+                    ShowPopUpInstantly();
                 }
                 break;
             case TYPE.FACEBOOK:
@@ -523,7 +523,7 @@ public class Notification : MonoBehaviour
         }
     }
 
-    private void ShowingPopUP()
+    private void ShowPopUpInstantly()
     {
         canvas.SetActive(true);
         UIParentPopUp.transform.localScale = PV.VECTOR_1;
